@@ -215,13 +215,11 @@ namespace TEMPerV21
                 SmtpClient client = new SmtpClient();
                 client.Host = TEMPerHUM.Properties.Settings.Default.popsmtp;
                 client.Port = portNumber;
-                client.UseDefaultCredentials = true;
                 client.DeliveryMethod = SmtpDeliveryMethod.Network;
                 string str5 = "";
                 try
                 {
-                    // Credentials are set after UseDefaultCredentials. Assigning Credentials
-                    // replaces the default credentials, so this line decides the login used.
+                    // The login used is the SMTP user name and password of the form.
                     client.Credentials = new NetworkCredential(userName, fromemailpassword);
                     // This callback is process-wide. It affects every TLS connection in the
                     // program, not just this client, and it accepts a certificate only when there
@@ -330,7 +328,6 @@ namespace TEMPerV21
             SmtpClient client = new SmtpClient();
             client.Host = TEMPerHUM.Properties.Settings.Default.popsmtp;
             client.Port = portNumber;
-            client.UseDefaultCredentials = true;
             client.DeliveryMethod = SmtpDeliveryMethod.Network;
             string str5 = "";
             try
@@ -537,6 +534,8 @@ namespace TEMPerV21
             this.textBox_TName.Text = TEMPerHUM.Properties.Settings.Default.receiverName2;
             this.textBox_popSmtp.Text = TEMPerHUM.Properties.Settings.Default.popsmtp;
             this.textBox_comName.Text = TEMPerHUM.Properties.Settings.Default.sendName;
+            this.textBox_eUserName.Text = TEMPerHUM.Properties.Settings.Default.EmailUserName;
+            this.textBox_port.Text = TEMPerHUM.Properties.Settings.Default.SmtpPort.ToString();
             this.EmailEable.Checked = TEMPerHUM.Properties.Settings.Default.Email_enableFlag;
             this.checkBox_AlarmTimerFlag.Checked = TEMPerHUM.Properties.Settings.Default.Email_1by1Flag;
             this.ch_SendTimeFlag.Checked = TEMPerHUM.Properties.Settings.Default.Email_AlarmFlag;
@@ -600,8 +599,8 @@ namespace TEMPerV21
             this.textBox_TName.Text = TEMPerHUM.Properties.Settings.Default.receiverName2;
             this.textBox_popSmtp.Text = TEMPerHUM.Properties.Settings.Default.popsmtp;
             this.textBox_comName.Text = TEMPerHUM.Properties.Settings.Default.sendName;
-            // Unlike LoadForm, this path also restores the SMTP user name and port, so the form's
-            // own Load gives a complete set of fields.
+            // Like LoadForm, this path also restores the SMTP user name and port, so either gives
+            // a complete set of fields.
             this.textBox_eUserName.Text = TEMPerHUM.Properties.Settings.Default.EmailUserName;
             this.textBox_port.Text = TEMPerHUM.Properties.Settings.Default.SmtpPort.ToString();
             this.EmailEable.Checked = TEMPerHUM.Properties.Settings.Default.Email_enableFlag;
@@ -999,11 +998,11 @@ namespace TEMPerV21
                             flag8 = TEMPerHUM.Properties.Settings.Default.utils == 1;
                             if (flag8)
                             {
-                                this.temper.richTextBox_log.AppendText("email address not be blank...Email not open.\n");
+                                this.temper.richTextBox_log.AppendText("Email格式不正確...Email無開啟\n");
                             }
                             else
                             {
-                                this.temper.richTextBox_log.AppendText("Email格式不正確...Email無開啟\n");
+                                this.temper.richTextBox_log.AppendText("email address not be blank...Email not open.\n");
                             }
                         }
                         flag8 = false;
@@ -1209,7 +1208,7 @@ namespace TEMPerV21
                     flag = TEMPerHUM.Properties.Settings.Default.utils == 0;
                     if (flag)
                     {
-                        this.temper.richTextBox_log.AppendText("Email not format. Email not open.");
+                        this.temper.richTextBox_log.AppendText("Email not format. Email not open.\n");
                     }
                     else
                     {
@@ -1389,10 +1388,9 @@ namespace TEMPerV21
         {
             // The high-alarm state is latched with hysteresis. The first reading sets it straight
             // from maxAlart. After that it turns on above maxAlart, stays as it was while the
-            // reading is strictly between HHystereticTemp and maxAlart, and turns off otherwise.
-            // Example: maxAlart 30 and HHystereticTemp 28. A reading of 31 turns it on, 29 keeps
-            // it on, and 27 turns it off. A reading of exactly 30 does not match the in-between
-            // band, so it also turns the state off.
+            // reading is above HHystereticTemp and at most maxAlart, and turns off otherwise.
+            // Example: maxAlart 30 and HHystereticTemp 28. A reading of 31 turns it on, 30 or 29
+            // keeps it on, and 27 turns it off.
             if (!this.HIsAlarm.HasValue)
             {
                 if (temp > TEMPerHUM.Properties.Settings.Default.maxAlart)
@@ -1408,13 +1406,13 @@ namespace TEMPerV21
             {
                 this.HIsAlarm = true;
             }
-            else if (!((temp < TEMPerHUM.Properties.Settings.Default.maxAlart) && (temp > TEMPerHUM.Properties.Settings.Default.HHystereticTemp)))
+            else if (!((temp <= TEMPerHUM.Properties.Settings.Default.maxAlart) && (temp > TEMPerHUM.Properties.Settings.Default.HHystereticTemp)))
             {
                 this.HIsAlarm = false;
             }
             // Low-alarm mirror of the block above. It turns on below minAlart and holds while the
-            // reading is strictly between minAlart and LHystereticTemp. Example: minAlart 5 and
-            // LHystereticTemp 7. A reading of 4 turns it on, 6 keeps it on, and 8 turns it off.
+            // reading is at least minAlart and below LHystereticTemp. Example: minAlart 5 and
+            // LHystereticTemp 7. A reading of 4 turns it on, 5 or 6 keeps it on, and 8 turns it off.
             if (!this.LIsAlarm.HasValue)
             {
                 if (temp < TEMPerHUM.Properties.Settings.Default.minAlart)
@@ -1430,7 +1428,7 @@ namespace TEMPerV21
             {
                 this.LIsAlarm = true;
             }
-            else if (!((temp > TEMPerHUM.Properties.Settings.Default.minAlart) && (temp < TEMPerHUM.Properties.Settings.Default.LHystereticTemp)))
+            else if (!((temp >= TEMPerHUM.Properties.Settings.Default.minAlart) && (temp < TEMPerHUM.Properties.Settings.Default.LHystereticTemp)))
             {
                 this.LIsAlarm = false;
             }
