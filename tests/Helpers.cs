@@ -28,9 +28,13 @@ namespace TEMPerHUM.Tests
 
         protected ProgramTest()
         {
-            Settings.Default.Reset();
-            Settings.Default.ServerPort = this.Server.Port;
-            Settings.Default.Save();
+            // A new user: no saved settings (Mono keeps them under the test host's name).
+            string saved = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            foreach (string file in Directory.GetFiles(saved, "user.config", SearchOption.AllDirectories).Where(f => f.Contains("TEMPerHUM.Tests")))
+            {
+                File.Delete(file);
+            }
+            this.ReloadSettings();
             new Thread(this.Server.Run) { IsBackground = true }.Start();
             Environment.SetEnvironmentVariable("EVLENOUSB_SENSOR", this.SensorFile);
         }
@@ -38,6 +42,15 @@ namespace TEMPerHUM.Tests
         protected void Sensor(string reading)
         {
             File.WriteAllText(this.SensorFile, reading);
+        }
+
+        /// <summary>
+        /// Reads the settings again from what was saved, as the program's next start does.
+        /// </summary>
+        protected void ReloadSettings()
+        {
+            Settings.Default.Reload();
+            Settings.Default["ServerPort"] = this.Server.Port;
         }
 
         protected App Start()

@@ -47,6 +47,7 @@ namespace TEMPerHUM.Tests
             Assert.False(this.Holds(id));
             Assert.False(Client.IsLogin);
 
+            this.ReloadSettings();
             App again = this.Start();
             LoginForm next = again.Login;
             Assert.Equal("pw1", again.On(() => Reflect.Get<TextBox>(next, "PwdTB").Text));
@@ -67,7 +68,7 @@ namespace TEMPerHUM.Tests
             Assert.Contains("7926", Wait.MessageBox());
             AssertLoginPanelBack(app, login);
 
-            Settings.Default.ConnectionString = "Host=127.0.0.1;Port=1;Database=none;Username=none;Password=none;Timeout=3";
+            Settings.Default["ConnectionString"] = "Host=127.0.0.1;Port=1;Database=none;Username=none;Password=none;Timeout=3";
             Assert.ThrowsAny<Exception>(() => UserInfoBLL.Login(id, "right", ref Unused));
             app.On(() => Reflect.Get<Button>(login, "LoginBtn").PerformClick());
             Assert.Contains("7846", Wait.MessageBox());

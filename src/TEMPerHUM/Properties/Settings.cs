@@ -3,7 +3,10 @@ using System.Configuration;
 namespace TEMPerHUM.Properties
 {
     /// <summary>
-    /// The program's user settings, saved per user by ApplicationSettingsBase.
+    /// The program's settings. User-scoped ones are saved per user; the application-scoped ones
+    /// (where the program connects) can be set in TEMPerHUM.exe.config. Under Mono, Save() writes a
+    /// user setting still at its default as an empty value, which reads back as "" for a string,
+    /// so no user-scoped string has a default other than "".
     /// </summary>
     internal sealed class Settings : ApplicationSettingsBase
     {
@@ -225,28 +228,25 @@ namespace TEMPerHUM.Properties
         /// <summary>
         /// Account database (PostgreSQL) of UserInfoBLL.
         /// </summary>
-        [UserScopedSetting, DefaultSettingValue("Host=127.0.0.1;Port=5432;Database=temperhum;Username=temperhum;Password=temperhum")]
+        [ApplicationScopedSetting, DefaultSettingValue("Host=127.0.0.1;Port=5432;Database=temperhum;Username=temperhum;Password=temperhum")]
         public string ConnectionString
         {
             get { return (string)this["ConnectionString"]; }
-            set { this["ConnectionString"] = value; }
         }
 
         /// <summary>
         /// Remote monitoring server that Client signs in to over UDP.
         /// </summary>
-        [UserScopedSetting, DefaultSettingValue("127.0.0.1")]
+        [ApplicationScopedSetting, DefaultSettingValue("127.0.0.1")]
         public string ServerIP
         {
             get { return (string)this["ServerIP"]; }
-            set { this["ServerIP"] = value; }
         }
 
-        [UserScopedSetting, DefaultSettingValue("9050")]
+        [ApplicationScopedSetting, DefaultSettingValue("9050")]
         public int ServerPort
         {
             get { return (int)this["ServerPort"]; }
-            set { this["ServerPort"] = value; }
         }
     }
 }
