@@ -148,6 +148,9 @@ namespace TEMPerV21
             login.mainform = this;
             login.frmclient = client;
             login.MdiParent = this;
+            // Under Mono a login window whose Load starts an automatic sign-in is not painted,
+            // and its Cancel button does not answer, unless its handle exists before Show.
+            _ = login.Handle;
             login.Show();
         }
 
