@@ -30,9 +30,8 @@ namespace TEMPerHUM.Tests
             RegisterForm register = OpenChild<RegisterForm>(app);
             Assert.Equal("Account created: you can sign in now.", Register(app, register, id, "pw1", "pw1", id + "@example.com"));
 
-            Type(app, login, id, "pw1");
             app.On(() => Reflect.Get<CheckBox>(login, "autoLoginChkB").Checked = true);
-            app.On(() => Reflect.Get<Button>(login, "LoginBtn").PerformClick());
+            SignIn(app, login, id, "pw1");
             frmClient client = login.frmclient;
             Wait.For(() => app.On(() => client.Visible));
             Assert.Equal(id, AppSession.CurrentUser.LoginID);
@@ -63,8 +62,7 @@ namespace TEMPerHUM.Tests
             App app = this.Start();
             LoginForm login = app.Login;
 
-            Type(app, login, id, "wrong");
-            app.On(() => Reflect.Get<Button>(login, "LoginBtn").PerformClick());
+            SignIn(app, login, id, "wrong");
             Assert.Contains("7926", Wait.MessageBox());
             AssertLoginPanelBack(app, login);
 
@@ -82,8 +80,7 @@ namespace TEMPerHUM.Tests
         {
             App app = this.Start();
             LoginForm login = app.Login;
-            Type(app, login, " ", "");
-            app.On(() => Reflect.Get<Button>(login, "LoginBtn").PerformClick());
+            SignIn(app, login, " ", "");
 
             Label userHint = app.Field<Label>(login, "UserInfoLB");
             Label pwdHint = app.Field<Label>(login, "PwdLB");
@@ -125,10 +122,31 @@ namespace TEMPerHUM.Tests
             Assert.True(UserInfoBLL.Login(id, "old", ref Unused));
             Assert.Equal("Password changed: you can sign in now.", Reset(app, forgot, id, id + "@example.com", "new"));
 
-            Type(app, login, id, "new");
-            app.On(() => Reflect.Get<Button>(login, "LoginBtn").PerformClick());
+            SignIn(app, login, id, "new");
             Wait.For(() => app.On(() => login.frmclient.Visible));
             Assert.Equal(id, AppSession.CurrentUser.LoginID);
+        }
+
+        [Fact]
+        public void RefusedSessionBringsTheLoginPanelBackAndKeepsTheFirstOne()
+        {
+            string id = NewLoginId();
+            UserInfoBLL.Register(new UserInfo { LoginID = id, LoginPwd = "pw", Email = id + "@example.com" });
+            App app = this.Start();
+            LoginForm first = app.Login;
+            SignIn(app, first, id, "pw");
+            Wait.For(() => app.On(() => first.frmclient.Visible));
+
+            app.On(() => Reflect.Call(app.Main, "menuLogin_Click", null, EventArgs.Empty));
+            LoginForm second = app.Login;
+            SignIn(app, second, id, "pw");
+            Wait.For(() => !app.Field<Thread>(second, "LoginThread").IsAlive);
+            AssertLoginPanelBack(app, second);
+            Assert.False(app.On(() => second.frmclient.Visible));
+            Assert.True(this.Holds(id));
+
+            app.On(() => first.frmclient.Close());
+            Assert.False(this.Holds(id));
         }
 
         [Fact]
@@ -138,8 +156,7 @@ namespace TEMPerHUM.Tests
             UserInfoBLL.Register(new UserInfo { LoginID = id, LoginPwd = "pw", Email = id + "@example.com" });
             App app = this.Start();
             LoginForm login = app.Login;
-            Type(app, login, id, "pw");
-            app.On(() => Reflect.Get<Button>(login, "LoginBtn").PerformClick());
+            SignIn(app, login, id, "pw");
             Wait.For(() => app.On(() => Reflect.Get<Panel>(login, "LoginWaitPanel").Visible));
 
             app.On(() => Reflect.Get<Button>(login, "cancleBtn").PerformClick());
@@ -167,9 +184,9 @@ namespace TEMPerHUM.Tests
         }
 
         /// <summary>
-        /// Types into both boxes and leaves each, as a user tabbing through them.
+        /// Types into both boxes, leaving each as a user tabbing through them, and presses Sign in.
         /// </summary>
-        private static void Type(App app, LoginForm login, string id, string pwd)
+        private static void SignIn(App app, LoginForm login, string id, string pwd)
         {
             app.On(() =>
             {
@@ -177,6 +194,7 @@ namespace TEMPerHUM.Tests
                 Reflect.Call(login, "UserIDTB_Leave", null, EventArgs.Empty);
                 Reflect.Get<TextBox>(login, "PwdTB").Text = pwd;
                 Reflect.Call(login, "PwdTB_Leave", null, EventArgs.Empty);
+                Reflect.Get<Button>(login, "LoginBtn").PerformClick();
             });
         }
 

@@ -18,6 +18,7 @@ namespace TestClient
         public int type;
         public Client _client;
         private UserInfo user;
+        private bool signedIn;
         private Label lblSession;
 
         public frmClient()
@@ -39,7 +40,8 @@ namespace TestClient
         {
             this.user = userInfo;
             this._client = new Client(userInfo.LoginID);
-            return this._client.Login(this.type);
+            this.signedIn = this._client.Login(this.type);
+            return this.signedIn;
         }
 
         private void frmClient_VisibleChanged(object sender, EventArgs e)
@@ -54,7 +56,8 @@ namespace TestClient
 
         private void frmClient_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (this._client != null && Client.IsLogin)
+            // Its own session: Client.IsLogin follows the latest sign-in, which may be another's.
+            if (this.signedIn)
             {
                 this._client.Logout();
             }
