@@ -126,6 +126,19 @@ namespace TEMPerHUM.Tests
         }
 
         [Fact]
+        public void RestoredAlarmScheduleKeepsItsInterval()
+        {
+            Settings.Default.Email_enableFlag = true;
+            Settings.Default.Email_AlarmFlag = true;
+            Settings.Default.Email_hScrollBar = 5;
+            Settings.Default.Save();
+
+            App app = this.Start();
+            Timer alarm = app.Field<Timer>(app.Email, "timerEmailAlarm");
+            Assert.Equal(new object[] { true, 5000 }, app.On(() => new object[] { alarm.Enabled, alarm.Interval }));
+        }
+
+        [Fact]
         public void FailingServerCountsAFailureAndLogsIt()
         {
             using (SmtpListener refusing = new SmtpListener(refuse: true))

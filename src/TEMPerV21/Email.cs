@@ -538,11 +538,12 @@ namespace TEMPerV21
             this.textBox_port.Text = TEMPerHUM.Properties.Settings.Default.SmtpPort.ToString();
             this.EmailEable.Checked = TEMPerHUM.Properties.Settings.Default.Email_enableFlag;
             this.checkBox_AlarmTimerFlag.Checked = TEMPerHUM.Properties.Settings.Default.Email_1by1Flag;
-            this.ch_SendTimeFlag.Checked = TEMPerHUM.Properties.Settings.Default.Email_AlarmFlag;
             // Each assignment to Value must be within the scroll bar's range of 1..180. A saved
             // value outside that range throws.
             this.hScrollBar_emailTimer.Value = TEMPerHUM.Properties.Settings.Default.Email_hScrollBar;
             this.hScrollBarTimeChange();
+            // After hScrollBarTimeChange, so that the alarm timer takes the restored interval.
+            this.ch_SendTimeFlag.Checked = TEMPerHUM.Properties.Settings.Default.Email_AlarmFlag;
             // Maximum is set before Value, because a ProgressBar rejects a Value above its
             // Maximum.
             this.progressBar_time.Maximum = this.hScrollBarTimeNow();
