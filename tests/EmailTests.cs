@@ -118,6 +118,7 @@ namespace TEMPerHUM.Tests
             Settings.Default.Email_1by1Flag = true;
             Settings.Default.Email_hScrollBar = 1;
             Settings.Default.Save();
+            this.ReloadSettings();
 
             App app = this.Start();
             Wait.For(() => this.smtp.Count);
@@ -132,6 +133,7 @@ namespace TEMPerHUM.Tests
             Settings.Default.Email_AlarmFlag = true;
             Settings.Default.Email_hScrollBar = 5;
             Settings.Default.Save();
+            this.ReloadSettings();
 
             App app = this.Start();
             Timer alarm = app.Field<Timer>(app.Email, "timerEmailAlarm");

@@ -57,8 +57,7 @@ namespace TEMPerHUM.Tests
         [Fact]
         public void RefusedSignInBringsTheLoginPanelBack()
         {
-            string id = NewLoginId();
-            UserInfoBLL.Register(new UserInfo { LoginID = id, LoginPwd = "right", Email = id + "@example.com" });
+            string id = Account("right");
             App app = this.Start();
             LoginForm login = app.Login;
 
@@ -111,8 +110,7 @@ namespace TEMPerHUM.Tests
         [Fact]
         public void ResetPasswordThenSignInWithTheNewOne()
         {
-            string id = NewLoginId();
-            UserInfoBLL.Register(new UserInfo { LoginID = id, LoginPwd = "old", Email = id + "@example.com" });
+            string id = Account("old");
             App app = this.Start();
             LoginForm login = app.Login;
             app.On(() => Reflect.Call(login, "forgotPwdLinkLB_Click", null, EventArgs.Empty));
@@ -130,8 +128,7 @@ namespace TEMPerHUM.Tests
         [Fact]
         public void RefusedSessionBringsTheLoginPanelBackAndKeepsTheFirstOne()
         {
-            string id = NewLoginId();
-            UserInfoBLL.Register(new UserInfo { LoginID = id, LoginPwd = "pw", Email = id + "@example.com" });
+            string id = Account("pw");
             App app = this.Start();
             LoginForm first = app.Login;
             SignIn(app, first, id, "pw");
@@ -152,8 +149,7 @@ namespace TEMPerHUM.Tests
         [Fact]
         public void CancelDuringSignInOpensNoSession()
         {
-            string id = NewLoginId();
-            UserInfoBLL.Register(new UserInfo { LoginID = id, LoginPwd = "pw", Email = id + "@example.com" });
+            string id = Account("pw");
             App app = this.Start();
             LoginForm login = app.Login;
             SignIn(app, login, id, "pw");
@@ -168,6 +164,16 @@ namespace TEMPerHUM.Tests
         }
 
         private static UserInfo Unused;
+
+        /// <summary>
+        /// A new account with this password and the e-mail "id@example.com"; returns its ID.
+        /// </summary>
+        private static string Account(string pwd)
+        {
+            string id = NewLoginId();
+            UserInfoBLL.Register(new UserInfo { LoginID = id, LoginPwd = pwd, Email = id + "@example.com" });
+            return id;
+        }
 
         private bool Holds(string id)
         {
