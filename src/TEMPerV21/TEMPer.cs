@@ -128,6 +128,12 @@ namespace TEMPerV21
         private void TEMPer_FormClosing(object sender, FormClosingEventArgs e)
         {
             this.timerRead.Stop();
+            // Report workers park on their allDone event; under Mono the exit waits for them.
+            this.email.IsExists = false;
+            foreach (System.Threading.ManualResetEvent done in this.email.allDone)
+            {
+                done?.Set();
+            }
             if (this.pDevice != (IntPtr)(-1))
             {
                 EvleNoUsbNative.CloseUSBDevice(this.pDevice);
