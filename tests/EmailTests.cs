@@ -44,6 +44,18 @@ namespace TEMPerHUM.Tests
         }
 
         [Fact]
+        public void ClosingTheMainWindowEndsTheReportWorkers()
+        {
+            App app = this.Start();
+            Email email = app.Email;
+            app.On(() => email.RunThread());
+            Wait.For(() => app.On(() => app.Field<Label>(email, "lb_sendTag").Text == "1  member, 1"));
+
+            app.Dispose();
+            Assert.True(email.EmailThread[0].Join(10000), "a report worker is still alive");
+        }
+
+        [Fact]
         public void AlarmTickMailsOnlyWhileTheAlarmHolds()
         {
             App app = this.Start();
