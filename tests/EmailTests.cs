@@ -153,6 +153,22 @@ namespace TEMPerHUM.Tests
         }
 
         [Fact]
+        public void SubmissionPortAsksForTls()
+        {
+            using (SmtpListener submission = new SmtpListener(port: 587))
+            {
+                Settings.Default.SmtpPort = 587;
+                App app = this.Start();
+                Email email = app.Email;
+                app.On(() => email.RunThread());
+
+                Wait.For(() => app.On(() => app.Field<Label>(email, "lb_sendTag").Text == "0  member, 1"));
+                Assert.Contains("Server does not support secure connections.", app.Log);
+                Assert.Equal(0, submission.Count);
+            }
+        }
+
+        [Fact]
         public void FailingServerCountsAFailureAndLogsIt()
         {
             using (SmtpListener refusing = new SmtpListener(refuse: true))

@@ -191,17 +191,18 @@ namespace TEMPerHUM.Tests
 
     /// <summary>
     /// An SMTP server on loopback that keeps each message it receives (body decoded), or
-    /// refuses every sender.
+    /// refuses every sender. It offers no TLS.
     /// </summary>
     public sealed class SmtpListener : IDisposable
     {
         public readonly List<string> Messages = new List<string>();
-        private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        private readonly TcpListener listener;
         private readonly bool refuse;
 
-        public SmtpListener(bool refuse = false)
+        public SmtpListener(bool refuse = false, int port = 0)
         {
             this.refuse = refuse;
+            this.listener = new TcpListener(IPAddress.Loopback, port);
             this.listener.Start();
             new Thread(this.Serve) { IsBackground = true }.Start();
         }
@@ -244,7 +245,7 @@ namespace TEMPerHUM.Tests
                                     this.Messages.Add(Decode(data.ToString()));
                                 }
                             }
-                            writer.WriteLine(this.refuse && line.StartsWith("MAIL") ? "550 refused" : "250 ok");
+                            writer.WriteLine(line.StartsWith("STARTTLS") ? "454 no TLS" : this.refuse && line.StartsWith("MAIL") ? "550 refused" : "250 ok");
                         }
                         writer.WriteLine("221 bye");
                     }

@@ -216,6 +216,9 @@ namespace TEMPerV21
                 client.Host = TEMPerHUM.Properties.Settings.Default.popsmtp;
                 client.Port = portNumber;
                 client.DeliveryMethod = SmtpDeliveryMethod.Network;
+                // Port 587 (mail submission) takes STARTTLS before the login; a relay on another
+                // port, such as one on this machine, may offer no TLS.
+                client.EnableSsl = portNumber == 587;
                 string str5 = "";
                 try
                 {
@@ -329,6 +332,7 @@ namespace TEMPerV21
             client.Host = TEMPerHUM.Properties.Settings.Default.popsmtp;
             client.Port = portNumber;
             client.DeliveryMethod = SmtpDeliveryMethod.Network;
+            client.EnableSsl = portNumber == 587;
             string str5 = "";
             try
             {
