@@ -82,6 +82,14 @@ namespace TEMPerHUM.Tests
             app.On(() =>
             {
                 Reflect.Get<TextBox>(email, "textBox_toEmail2").Text = "boss@example.com";
+                Reflect.Get<TextBox>(email, "textBox_port").Text = "25x";
+                email.BeginInvoke(new Action(() => Reflect.Call(email, "btEmailSetting_Click", null, EventArgs.Empty)));
+            });
+            Assert.Contains("Register E-Mail failed!", Wait.MessageBox());
+            Assert.Equal("", Settings.Default.toemail2);
+
+            app.On(() =>
+            {
                 Reflect.Get<TextBox>(email, "textBox_port").Text = "2525";
                 Reflect.Get<CheckBox>(email, "EmailEable").Checked = true;
                 Reflect.Get<HScrollBar>(email, "hScrollBar_emailTimer").Value = 75;

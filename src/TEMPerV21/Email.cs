@@ -393,9 +393,10 @@ namespace TEMPerV21
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void btEmailSetting_Click(object sender, EventArgs e)
         {
-            // Settings are saved only when the basic fields are filled in. A failed check has
-            // already turned e-mail off and cleared the check boxes.
-            bool flag = checkemailfirstrun();
+            // Settings are saved only when the basic fields are filled in and the port is a
+            // number. A failed field check has already turned e-mail off and cleared the check
+            // boxes.
+            bool flag = checkemailfirstrun() && int.TryParse(this.textBox_port.Text, out _);
             if (flag)
             {
                 TEMPerHUM.Properties.Settings.Default.fromemail = this.textBox_eMailUsername.Text.Trim();
@@ -411,8 +412,7 @@ namespace TEMPerV21
                 TEMPerHUM.Properties.Settings.Default.sendName = this.textBox_comName.Text.Trim();
                 TEMPerHUM.Properties.Settings.Default.popsmtp = this.textBox_popSmtp.Text.Trim();
                 TEMPerHUM.Properties.Settings.Default.EmailUserName = this.textBox_eUserName.Text;
-                // Throws if the port box does not hold an integer, because checkemailfirstrun does
-                // not look at the port.
+                // The port box holds an integer, as checked above.
                 TEMPerHUM.Properties.Settings.Default.SmtpPort = Convert.ToInt32(this.textBox_port.Text);
                 TEMPerHUM.Properties.Settings.Default.Email_1by1Flag = this.checkBox_AlarmTimerFlag.Checked;
                 TEMPerHUM.Properties.Settings.Default.Email_AlarmFlag = this.ch_SendTimeFlag.Checked;
