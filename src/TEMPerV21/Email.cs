@@ -230,12 +230,13 @@ namespace TEMPerV21
                     ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(Email.ValidateServerCertificate);
                     client.Send(message);
                     // The success and failure counters are shared by all worker threads and the
-                    // alarm path. They feed the status label through changeText.
-                    this.listSendInterval++;
+                    // alarm path, so they are counted atomically. They feed the status label
+                    // through changeText.
+                    Interlocked.Increment(ref this.listSendInterval);
                 }
                 catch (SmtpException exception)
                 {
-                    this.failSendInterval++;
+                    Interlocked.Increment(ref this.failSendInterval);
                     object[] objArray3 = new object[] { exception.InnerException, ",....[SmtpException]", exception.Message, ",SmtpException......\n" };
                     str5 = string.Concat(objArray3);
                 }
@@ -243,7 +244,7 @@ namespace TEMPerV21
                 {
                     object[] objArray4 = new object[] { exception2.InnerException, ",....[Exception]", exception2.Message, "Exception!!......\n" };
                     str5 = string.Concat(objArray4);
-                    this.failSendInterval++;
+                    Interlocked.Increment(ref this.failSendInterval);
                 }
                 finally
                 {
@@ -341,11 +342,11 @@ namespace TEMPerV21
                 // SendEmail2: only a certificate with no policy errors is accepted.
                 ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(Email.ValidateMailServerCertificate);
                 client.Send(message);
-                this.listSendInterval++;
+                Interlocked.Increment(ref this.listSendInterval);
             }
             catch (SmtpException exception)
             {
-                this.failSendInterval++;
+                Interlocked.Increment(ref this.failSendInterval);
                 object[] objArray3 = new object[] { exception.InnerException, ",....[SmtpException]", exception.Message, ",SmtpException......\n" };
                 str5 = string.Concat(objArray3);
             }
@@ -353,7 +354,7 @@ namespace TEMPerV21
             {
                 object[] objArray4 = new object[] { exception2.InnerException, ",....[Exception]", exception2.Message, "Exception!!......\n" };
                 str5 = string.Concat(objArray4);
-                this.failSendInterval++;
+                Interlocked.Increment(ref this.failSendInterval);
             }
             finally
             {
