@@ -255,6 +255,7 @@ namespace TEMPerV21
                     object[] args = new object[] { this.lb_sendTag, this.listSendInterval, this.failSendInterval, str5 };
                     base.Invoke(method, args);
                     message.Dispose();
+                    client.Dispose();
                     // Parks the thread until RunThread sets this slot's event for the next send.
                     this.allDone[currId].WaitOne();
                 }
@@ -364,6 +365,7 @@ namespace TEMPerV21
                 // directly.
                 base.Invoke(method, args);
                 message.Dispose();
+                client.Dispose();
             }
         }
 
