@@ -1349,8 +1349,10 @@ namespace TEMPerV21
                     // own allDone event, so the name must stay a plain integer matching the array
                     // position.
                     this.EmailThread[i].Name = i.ToString();
-                    // The event starts unset. The new thread's first Reset and its later WaitOne
-                    // therefore park it after one send until RunThread sets it.
+                    // A stopped thread's event is released. The new event starts unset. The new
+                    // thread's first Reset and its later WaitOne therefore park it after one send
+                    // until RunThread sets it.
+                    this.allDone[i]?.Dispose();
                     this.allDone[i] = new ManualResetEvent(false);
                     this.EmailThread[i].Start();
                     return;
