@@ -556,10 +556,9 @@ namespace TEMPerV21
             this.progressBar_time.Maximum = this.hScrollBarTimeNow();
             this.progressBar_time.Value = this.hScrollBarTimeNow();
             this.hScrollBar_emailTimer.Value = TEMPerHUM.Properties.Settings.Default.Email_hScrollBar;
-            // The bar is then set to the raw scroll position rather than milliseconds. This stays
-            // valid only while that position is not above the Maximum set just before.
-            this.progressBar_time.Value = TEMPerHUM.Properties.Settings.Default.Email_hScrollBar;
-            this.label_remainSendSecond.Text = Convert.ToString(TEMPerHUM.Properties.Settings.Default.Email_hScrollBar);
+            // The countdown starts at the whole interval in seconds.
+            this.progressBar_time.Value = this.hScrollBarTimeNow();
+            this.label_remainSendSecond.Text = Convert.ToString(this.hScrollBarTimeNow());
             // Timers are restored from the saved flags only when the basic fields are filled in.
             // Otherwise everything is forced off, including the enable box.
             bool flag = checkemailfirstrun();
@@ -1540,21 +1539,20 @@ namespace TEMPerV21
         private int hScrollBarTimeNow()
         {
             int num;
-            // Turns the saved scroll value into milliseconds, using band edges at 60, 120 and 180.
-            // These edges differ from the ones hScrollBarTimeChange uses. Example: a saved value
-            // of 90 gives 90*1000*60 = 5400000. A saved value of 180 gives 180*1000*3600 =
-            // 648000000, which fits an int. Any value above 180, or a negative one, falls to 0.
-            if (TEMPerHUM.Properties.Settings.Default.Email_hScrollBar <= 60)
+            // Turns the saved scroll value into seconds, with the bands of hScrollBarTimeChange.
+            // Example: a saved value of 90 gives 90-60+1 = 31 minutes, which is 1860. A saved
+            // value of 180 gives 62 hours, which is 223200. Any value above 180 falls to 0.
+            if (TEMPerHUM.Properties.Settings.Default.Email_hScrollBar < 60)
             {
-                num = TEMPerHUM.Properties.Settings.Default.Email_hScrollBar * 0x3e8;
+                num = TEMPerHUM.Properties.Settings.Default.Email_hScrollBar;
             }
-            else if ((TEMPerHUM.Properties.Settings.Default.Email_hScrollBar > 60) && (TEMPerHUM.Properties.Settings.Default.Email_hScrollBar <= 120))
+            else if ((TEMPerHUM.Properties.Settings.Default.Email_hScrollBar >= 60) && (TEMPerHUM.Properties.Settings.Default.Email_hScrollBar < 119))
             {
-                num = (TEMPerHUM.Properties.Settings.Default.Email_hScrollBar * 0x3e8) * 60;
+                num = ((TEMPerHUM.Properties.Settings.Default.Email_hScrollBar - 60) + 1) * 60;
             }
-            else if ((TEMPerHUM.Properties.Settings.Default.Email_hScrollBar > 120) && (TEMPerHUM.Properties.Settings.Default.Email_hScrollBar <= 180))
+            else if ((TEMPerHUM.Properties.Settings.Default.Email_hScrollBar >= 119) && (TEMPerHUM.Properties.Settings.Default.Email_hScrollBar <= 180))
             {
-                num = ((TEMPerHUM.Properties.Settings.Default.Email_hScrollBar * 0x3e8) * 60) * 60;
+                num = ((TEMPerHUM.Properties.Settings.Default.Email_hScrollBar - 119) + 1) * 0xe10;
             }
             else
             {
