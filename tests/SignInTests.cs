@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -161,6 +162,28 @@ namespace TEMPerHUM.Tests
             Assert.False(this.Holds(id));
             Assert.False(app.On(() => login.frmclient.Visible));
             Assert.Null(AppSession.CurrentUser);
+        }
+
+        [Fact]
+        public void InstructionsShowTheirFileWhileAnotherReaderHasItOpen()
+        {
+            string path = Application.StartupPath + Resources.LookupStrings.Get(8834) + Resources.LookupStrings.Get(8856);
+            File.WriteAllText(path, "Plug the sensor in.");
+            try
+            {
+                using (new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    App app = this.Start();
+                    LoginForm login = app.Login;
+                    app.Main.BeginInvoke(new Action(() => Reflect.Call(login, "lblInstructions_Click", null, EventArgs.Empty)));
+                    InstructionsForm form = OpenChild<InstructionsForm>(app);
+                    Assert.Equal("Plug the sensor in.", app.On(() => Reflect.Get<RichTextBox>(form, "rtbConent").Text));
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
         }
 
         private static UserInfo Unused;

@@ -28,7 +28,7 @@ namespace TEMPerHUM
                 {
                     path += Resources.LookupStrings.Get(8900);
                 }
-                FileStream stream = new FileStream(path, FileMode.Open);
+                FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read);
                 // Encoding.Default is the system ANSI code page, so the file must be saved in that
                 // encoding to display correctly.
                 StreamReader sr = new StreamReader(stream, Encoding.Default);
