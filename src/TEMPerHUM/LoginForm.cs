@@ -170,12 +170,13 @@ namespace TEMPerHUM
             //使UI线程控制登录组件的显示 登录 设置
             this.Invoke(panelcopy, new object[] { false, true });
 
-            //获取登录信息
-            string username = UserIDTB.Text.Trim();
-            string userpwd = PwdTB.Text.Trim();
+            //获取登录信息 (on the UI thread, which owns the boxes)
+            string username = (string)this.Invoke(new Func<string>(() => UserIDTB.Text.Trim()));
+            string userpwd = (string)this.Invoke(new Func<string>(() => PwdTB.Text.Trim()));
 
             // An invalid handle from OpenUSBDevice is read as -1; then type is 2, otherwise 1, so
-            // type records whether the sensor answered before the server sign-in starts.
+            // type records whether the sensor answered before the server sign-in starts. The handle
+            // serves only that test and is closed again.
             IntPtr ptr = EvleNoUsbNative.OpenUSBDevice(TEMPerV21.TEMPer.vid, TEMPerV21.TEMPer.pid);
             if (ptr.ToInt32() == -1)
             {
@@ -184,6 +185,7 @@ namespace TEMPerHUM
             else
             {
                 frmclient.type = 1;
+                EvleNoUsbNative.CloseUSBDevice(ptr);
             }
             Thread.Sleep(1000);
             bool bLogin = false;   //添加登录结果标识：Login成功/失败
@@ -200,6 +202,11 @@ namespace TEMPerHUM
                 {
                     //使UI线程控制登录组件的显示   隐藏等待设置、显示登录设置
                     this.Invoke(panelcopy, new object[] { true, false });
+                }
+                else
+                {
+                    //否则直接退出客户端界面
+                    frmclient.Invoke(new Closefrmclient(CloseFrmClient));
                 }
                 //如果语言为中文
                 if (TEMPerHUM.Properties.Settings.Default.utils == 0)
