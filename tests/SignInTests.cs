@@ -148,10 +148,15 @@ namespace TEMPerHUM.Tests
         }
 
         [Fact]
-        public void CancelDuringSignInOpensNoSession()
+        public void CancelDuringSignInOpensNoSessionAndKeepsAnother()
         {
+            string other = Account("pw");
             string id = Account("pw");
             App app = this.Start();
+            LoginForm first = app.Login;
+            SignIn(app, first, other, "pw");
+            Wait.For(() => app.On(() => first.frmclient.Visible));
+            app.On(() => Reflect.Call(app.Main, "menuLogin_Click", null, EventArgs.Empty));
             LoginForm login = app.Login;
             SignIn(app, login, id, "pw");
             Wait.For(() => app.On(() => Reflect.Get<Panel>(login, "LoginWaitPanel").Visible));
@@ -161,7 +166,8 @@ namespace TEMPerHUM.Tests
             Thread.Sleep(4000);
             Assert.False(this.Holds(id));
             Assert.False(app.On(() => login.frmclient.Visible));
-            Assert.Null(AppSession.CurrentUser);
+            Assert.True(this.Holds(other));
+            Assert.Equal(other, AppSession.CurrentUser.LoginID);
         }
 
         [Fact]

@@ -372,9 +372,9 @@ namespace TEMPerHUM
             //如果用户已登录 客户端注销
             if (Client.IsLogin == true)
             {
-                // The remote session may already be open if the abort came after the server
-                // sign-in.
-                frmclient._client.Logout();
+                // This window's remote session may already be open if the abort came after its
+                // server sign-in; before that, IsLogin may be another window's and there is none.
+                frmclient._client?.Logout();
             }
             //将UI线程的progressBar归零
             progress1.Value = 0;
