@@ -165,14 +165,7 @@ namespace TEMPerHUM.Tests
         {
             using (SmtpListener submission = new SmtpListener(port: 587))
             {
-                Settings.Default.SmtpPort = 587;
-                App app = this.Start();
-                Email email = app.Email;
-                app.On(() => email.RunThread());
-
-                Wait.For(() => app.On(() => app.Field<Label>(email, "lb_sendTag").Text == "0  member, 1"));
-                Assert.Contains("Server does not support secure connections.", app.Log);
-                Assert.Equal(0, submission.Count);
+                this.AssertOneFailedSend(submission, "Server does not support secure connections.");
             }
         }
 
@@ -181,15 +174,23 @@ namespace TEMPerHUM.Tests
         {
             using (SmtpListener refusing = new SmtpListener(refuse: true))
             {
-                Settings.Default.SmtpPort = refusing.Port;
-                App app = this.Start();
-                Email email = app.Email;
-                app.On(() => email.RunThread());
-
-                Wait.For(() => app.On(() => app.Field<Label>(email, "lb_sendTag").Text == "0  member, 1"));
-                Assert.Contains("[SmtpException]", app.Log);
-                Assert.Equal(0, refusing.Count);
+                this.AssertOneFailedSend(refusing, "[SmtpException]");
             }
+        }
+
+        /// <summary>
+        /// One interval report to server: it is counted as a failure, logged, and never delivered.
+        /// </summary>
+        private void AssertOneFailedSend(SmtpListener server, string logged)
+        {
+            Settings.Default.SmtpPort = server.Port;
+            App app = this.Start();
+            Email email = app.Email;
+            app.On(() => email.RunThread());
+
+            Wait.For(() => app.On(() => app.Field<Label>(email, "lb_sendTag").Text == "0  member, 1"));
+            Assert.Contains(logged, app.Log);
+            Assert.Equal(0, server.Count);
         }
     }
 }

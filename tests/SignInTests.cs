@@ -132,10 +132,7 @@ namespace TEMPerHUM.Tests
             string id = Account("pw");
             App app = this.Start();
             LoginForm first = app.Login;
-            SignIn(app, first, id, "pw");
-            Wait.For(() => app.On(() => first.frmclient.Visible));
-
-            app.On(() => Reflect.Call(app.Main, "menuLogin_Click", null, EventArgs.Empty));
+            SignInAndOpenAnotherLogin(app, first, id);
             LoginForm second = app.Login;
             SignIn(app, second, id, "pw");
             Wait.For(() => !app.Field<Thread>(second, "LoginThread").IsAlive);
@@ -153,10 +150,7 @@ namespace TEMPerHUM.Tests
             string other = Account("pw");
             string id = Account("pw");
             App app = this.Start();
-            LoginForm first = app.Login;
-            SignIn(app, first, other, "pw");
-            Wait.For(() => app.On(() => first.frmclient.Visible));
-            app.On(() => Reflect.Call(app.Main, "menuLogin_Click", null, EventArgs.Empty));
+            SignInAndOpenAnotherLogin(app, app.Login, other);
             LoginForm login = app.Login;
             SignIn(app, login, id, "pw");
             Wait.For(() => app.On(() => Reflect.Get<Panel>(login, "LoginWaitPanel").Visible));
@@ -231,6 +225,17 @@ namespace TEMPerHUM.Tests
                 Reflect.Call(login, "PwdTB_Leave", null, EventArgs.Empty);
                 Reflect.Get<Button>(login, "LoginBtn").PerformClick();
             });
+        }
+
+        /// <summary>
+        /// Signs id (password "pw") in through login, then opens another login window, as the
+        /// Login menu does.
+        /// </summary>
+        private static void SignInAndOpenAnotherLogin(App app, LoginForm login, string id)
+        {
+            SignIn(app, login, id, "pw");
+            Wait.For(() => app.On(() => login.frmclient.Visible));
+            app.On(() => Reflect.Call(app.Main, "menuLogin_Click", null, EventArgs.Empty));
         }
 
         private static void AssertLoginPanelBack(App app, LoginForm login)
