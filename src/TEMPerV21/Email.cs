@@ -3,11 +3,9 @@ using System.ComponentModel;
 using System.Net;
 using System.Net.Mail;
 using System.Net.Security;
-using System.Runtime.CompilerServices;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using System.Windows.Forms;
-using TEMPerV21;
 
 namespace TEMPerV21
 {
@@ -85,7 +83,6 @@ namespace TEMPerV21
         private System.Windows.Forms.TextBox textBox_eUserName;
         private System.Windows.Forms.Label label_userName;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void changeText(Label lblTxt, int ii, int jj, string errormsg)
         {
             // Example: 3 successes and 2 failures show "3  member, 5". The second number is the
@@ -104,13 +101,11 @@ namespace TEMPerV21
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void ChangCh(CheckBox ch, bool bl)
         {
             ch.Checked = bl;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Email()
         {
             this.temper = null;
@@ -125,7 +120,6 @@ namespace TEMPerV21
             this.InitializeComponent();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void SendEmail2()
         {
             // Worker loop. Each pass builds and sends one report, then blocks on its slot's event
@@ -262,7 +256,6 @@ namespace TEMPerV21
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void SendMail()
         {
             // Single-shot send used by the alarm timer on the UI thread. It builds the same report
@@ -369,7 +362,6 @@ namespace TEMPerV21
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public string sendMessageToEmail()
         {
             // The report body is the text in textBox_ip, the sensor time, then temperature and
@@ -393,7 +385,6 @@ namespace TEMPerV21
             return (str = string.Concat(textArray1));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btEmailSetting_Click(object sender, EventArgs e)
         {
             // Settings are saved only when the basic fields are filled in and the port is a
@@ -443,7 +434,6 @@ namespace TEMPerV21
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void initemail()
         {
             this.textBox_eMailUsername.Text = TEMPerHUM.Properties.Settings.Default.fromemail;
@@ -457,7 +447,6 @@ namespace TEMPerV21
             this.textBox_comName.Text = TEMPerHUM.Properties.Settings.Default.sendName;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void SetAlarmSentFlag(object sender, EventArgs e)
         {
             // Both branches set the same flag, so the result of checkemailfirstrun matters only
@@ -473,7 +462,6 @@ namespace TEMPerV21
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void SetIntervalSendFlag(object sender, EventArgs e)
         {
             // As in SetAlarmSentFlag, the flag is set whatever the check returns.
@@ -488,7 +476,6 @@ namespace TEMPerV21
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void cbListCity_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Presets are picked by position. The case numbers must match the order of the five
@@ -528,7 +515,6 @@ namespace TEMPerV21
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void LoadForm(object sender, EventArgs e)
         {
             this.initemail();
@@ -593,7 +579,6 @@ namespace TEMPerV21
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void Email_Load(object sender, EventArgs e)
         {
             this.initemail();
@@ -662,7 +647,6 @@ namespace TEMPerV21
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void EnabledEmail1by1()
         {
             // Interval sending and alarm sending are exclusive. Turning interval sending on locks
@@ -697,13 +681,11 @@ namespace TEMPerV21
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void checkBox_AlarmTimerFlag_CheckedChanged(object sender, EventArgs e)
         {
             this.EnabledEmail1by1();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void Email_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Closing only hides the window and cancels the close. The form and its timers stay
@@ -712,7 +694,6 @@ namespace TEMPerV21
             e.Cancel = true;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool checkemail(int mode)
         {
             string str;
@@ -1185,13 +1166,11 @@ namespace TEMPerV21
             return flag8;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void ShowText(object msg)
         {
             MessageBox.Show(msg.ToString());
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void StartShow(string msg)
         {
             // The message box runs on its own thread, so a timer tick that fails validation does
@@ -1200,7 +1179,6 @@ namespace TEMPerV21
             showThread.Start(msg);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool checkemailfirstrun()
         {
             bool flag2;
@@ -1250,7 +1228,6 @@ namespace TEMPerV21
             return flag2;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void EmailEable_CheckedChanged(object sender, EventArgs e)
         {
             // The enable box has an effect only when the basic fields pass the check. Otherwise
@@ -1285,13 +1262,11 @@ namespace TEMPerV21
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void hScrollBar_emailTimer_Scroll(object sender, ScrollEventArgs e)
         {
             this.hScrollBarTimeChange();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void hScrollBarTimeChange()
         {
             // Maps the scroll bar's 1..180 range onto three units and sets the send timer in
@@ -1330,7 +1305,6 @@ namespace TEMPerV21
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void RunThread()
         {
             // Hands one send to the pool of five worker slots. The first slot that is empty or
@@ -1367,7 +1341,6 @@ namespace TEMPerV21
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void timerEmailSend_Tick(object sender, EventArgs e)
         {
             // Each interval tick validates in mode 0, so a failure shows a message box and
@@ -1392,7 +1365,6 @@ namespace TEMPerV21
             this.label_remainSendSecond.Text = Convert.ToString(num);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool CheckAlarm(double temp)
         {
             // The high-alarm state is latched with hysteresis. The first reading sets it straight
@@ -1446,7 +1418,6 @@ namespace TEMPerV21
             return this.HIsAlarm.Value || this.LIsAlarm.Value;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void timerEmailAlarm_Tick(object sender, EventArgs e)
         {
             bool flag = this.checkemail(0);
@@ -1493,7 +1464,6 @@ namespace TEMPerV21
             this.label_remainSendSecond.Text = Convert.ToString(num);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ch_SendTimeFlag_CheckedChanged(object sender, EventArgs e)
         {
             bool flag;
@@ -1535,7 +1505,6 @@ namespace TEMPerV21
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private int hScrollBarTimeNow()
         {
             int num;
@@ -1561,7 +1530,6 @@ namespace TEMPerV21
             return num;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void timerEmaillisenTimeFlag_Tick(object sender, EventArgs e)
         {
             // The 1-second countdown stops at 0 rather than going below the bar's minimum. It is
@@ -1576,12 +1544,10 @@ namespace TEMPerV21
             this.label_timerValue.Text = Convert.ToString(this.timerEmailSend.Interval);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void textBox_timeUnit_TextChanged(object sender, EventArgs e)
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
             // Standard designer disposal of the timers held in components.
@@ -1592,7 +1558,6 @@ namespace TEMPerV21
             base.Dispose(disposing);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
@@ -1841,7 +1806,6 @@ namespace TEMPerV21
             base.PerformLayout();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool ValidateServerCertificate(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)
         {
             // Accepts the server certificate only when there are no chain, name or availability
@@ -1850,7 +1814,6 @@ namespace TEMPerV21
             return flag;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool ValidateMailServerCertificate(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)
         {
             // Same rule as ValidateServerCertificate. It is installed by the alarm-path send.
