@@ -155,14 +155,12 @@ namespace TEMPerV21
                     if (this.timerEmailAlarm.Enabled)
                     {
                         this.timerEmailAlarm.Enabled = false;
-                        object[] objArray1 = new object[] { this.ch_SendTimeFlag, false };
-                        base.BeginInvoke(method, objArray1);
+                        base.BeginInvoke(method, this.ch_SendTimeFlag, false);
                     }
                     if (this.timerEmailSend.Enabled)
                     {
                         this.timerEmailSend.Enabled = false;
-                        object[] args = new object[] { this.checkBox_AlarmTimerFlag, false };
-                        base.BeginInvoke(method, args);
+                        base.BeginInvoke(method, this.checkBox_AlarmTimerFlag, false);
                     }
                     this.timerEmaillisenTimeFlag.Enabled = false;
                     if (TEMPerHUM.Properties.Settings.Default.utils == 1)
@@ -202,9 +200,7 @@ namespace TEMPerV21
                 }
                 // Subject example: "[TEMPer] 23.5C, 40%  Lab". The reading labels come from the
                 // main window as they are shown at this moment.
-                string[] textArray1 = new string[] { "[TEMPer] ", this.temper.lb_currentTemper.Text, ", ", this.temper.lb_currentHUM.Text, "  ", TEMPerHUM.Properties.Settings.Default.sendName };
-                string subject = string.Concat(textArray1);
-                message.Subject = subject;
+                message.Subject = string.Concat("[TEMPer] ", this.temper.lb_currentTemper.Text, ", ", this.temper.lb_currentHUM.Text, "  ", TEMPerHUM.Properties.Settings.Default.sendName);
                 message.Body = this.sendMessageToEmail();
                 SmtpClient client = new SmtpClient();
                 client.Host = TEMPerHUM.Properties.Settings.Default.popsmtp;
@@ -213,7 +209,7 @@ namespace TEMPerV21
                 // Port 587 (mail submission) takes STARTTLS before the login; a relay on another
                 // port, such as one on this machine, may offer no TLS.
                 client.EnableSsl = portNumber == 587;
-                string str5 = "";
+                string errorMessage = "";
                 try
                 {
                     // The login used is the SMTP user name and password of the form.
@@ -232,12 +228,12 @@ namespace TEMPerV21
                 {
                     Interlocked.Increment(ref this.failSendInterval);
                     object[] objArray3 = new object[] { exception.InnerException, ",....[SmtpException]", exception.Message, ",SmtpException......\n" };
-                    str5 = string.Concat(objArray3);
+                    errorMessage = string.Concat(objArray3);
                 }
                 catch (Exception exception2)
                 {
                     object[] objArray4 = new object[] { exception2.InnerException, ",....[Exception]", exception2.Message, "Exception!!......\n" };
-                    str5 = string.Concat(objArray4);
+                    errorMessage = string.Concat(objArray4);
                     Interlocked.Increment(ref this.failSendInterval);
                 }
                 finally
@@ -246,8 +242,7 @@ namespace TEMPerV21
                     // therefore waits until the UI thread has drawn the counts before it disposes
                     // the message and parks.
                     changeUIValue method = new changeUIValue(this.changeText);
-                    object[] args = new object[] { this.lb_sendTag, this.listSendInterval, this.failSendInterval, str5 };
-                    base.Invoke(method, args);
+                    base.Invoke(method, this.lb_sendTag, this.listSendInterval, this.failSendInterval, errorMessage);
                     message.Dispose();
                     client.Dispose();
                     // Parks the thread until RunThread sets this slot's event for the next send.
@@ -277,14 +272,12 @@ namespace TEMPerV21
                 if (this.timerEmailAlarm.Enabled)
                 {
                     this.timerEmailAlarm.Enabled = false;
-                    object[] objArray1 = new object[] { this.ch_SendTimeFlag, false };
-                    base.BeginInvoke(method, objArray1);
+                    base.BeginInvoke(method, this.ch_SendTimeFlag, false);
                 }
                 if (this.timerEmailSend.Enabled)
                 {
                     this.timerEmailSend.Enabled = false;
-                    object[] args = new object[] { this.checkBox_AlarmTimerFlag, false };
-                    base.BeginInvoke(method, args);
+                    base.BeginInvoke(method, this.checkBox_AlarmTimerFlag, false);
                 }
                 this.timerEmaillisenTimeFlag.Enabled = false;
                 if (TEMPerHUM.Properties.Settings.Default.utils == 1)
@@ -319,16 +312,14 @@ namespace TEMPerV21
                     message.To.Add(TEMPerHUM.Properties.Settings.Default.toemail2);
                 }
             }
-            string[] textArray1 = new string[] { "[TEMPer] ", this.temper.lb_currentTemper.Text, ", ", this.temper.lb_currentHUM.Text, "  ", TEMPerHUM.Properties.Settings.Default.sendName };
-            string subject = string.Concat(textArray1);
-            message.Subject = subject;
+            message.Subject = string.Concat("[TEMPer] ", this.temper.lb_currentTemper.Text, ", ", this.temper.lb_currentHUM.Text, "  ", TEMPerHUM.Properties.Settings.Default.sendName);
             message.Body = this.sendMessageToEmail();
             SmtpClient client = new SmtpClient();
             client.Host = TEMPerHUM.Properties.Settings.Default.popsmtp;
             client.Port = portNumber;
             client.DeliveryMethod = SmtpDeliveryMethod.Network;
             client.EnableSsl = portNumber == 587;
-            string str5 = "";
+            string errorMessage = "";
             try
             {
                 client.Credentials = new NetworkCredential(userName, fromemailpassword);
@@ -342,21 +333,20 @@ namespace TEMPerV21
             {
                 Interlocked.Increment(ref this.failSendInterval);
                 object[] objArray3 = new object[] { exception.InnerException, ",....[SmtpException]", exception.Message, ",SmtpException......\n" };
-                str5 = string.Concat(objArray3);
+                errorMessage = string.Concat(objArray3);
             }
             catch (Exception exception2)
             {
                 object[] objArray4 = new object[] { exception2.InnerException, ",....[Exception]", exception2.Message, "Exception!!......\n" };
-                str5 = string.Concat(objArray4);
+                errorMessage = string.Concat(objArray4);
                 Interlocked.Increment(ref this.failSendInterval);
             }
             finally
             {
                 changeUIValue method = new changeUIValue(this.changeText);
-                object[] args = new object[] { this.lb_sendTag, this.listSendInterval, this.failSendInterval, str5 };
                 // Runs on the UI thread when called from the alarm tick, so Invoke runs the update
                 // directly.
-                base.Invoke(method, args);
+                base.Invoke(method, this.lb_sendTag, this.listSendInterval, this.failSendInterval, errorMessage);
                 message.Dispose();
                 client.Dispose();
             }
@@ -368,7 +358,6 @@ namespace TEMPerV21
             // humidity, each with three values in brackets, then the dew point. The bracketed
             // values are separated by ideographic spaces (U+3000). str2 is empty on both branches
             // of isCF, so the body ends with blank lines.
-            string str = "";
             string str2 = "";
             if (TEMPerHUM.Properties.Settings.Default.isCF)
             {
@@ -378,11 +367,11 @@ namespace TEMPerV21
             {
                 str2 = "";
             }
-            string[] textArray1 = new string[] { this.textBox_ip.Text.ToString(), "\r\n\r\n[", TEMPer.vsensor.Time, "]\r\n", this.temper.lb_currentTemper.Text, " (", this.temper.lb_maxTemper.Text, 
+            string[] parts = new string[] { this.textBox_ip.Text, "\r\n\r\n[", TEMPer.vsensor.Time, "]\r\n", this.temper.lb_currentTemper.Text, " (", this.temper.lb_maxTemper.Text, 
                 "\u3000", this.temper.lb_minTemper.Text, "\u3000", this.temper.lb_avgTemper.Text, ")\r\n", this.temper.lb_currentHUM.Text, " (", this.temper.lb_maxHUM.Text, "\u3000", this.temper.lb_minHUM.Text, 
                 "\u3000", this.temper.lb_avgHUM.Text, ")\r\nDew Point:  ", this.temper.lb_dew.Text, "\r\n", str2, "\r\n\r\n"
              };
-            return (str = string.Concat(textArray1));
+            return string.Concat(parts);
         }
 
         private void btEmailSetting_Click(object sender, EventArgs e)
@@ -390,8 +379,7 @@ namespace TEMPerV21
             // Settings are saved only when the basic fields are filled in and the port is a
             // number. A failed field check has already turned e-mail off and cleared the check
             // boxes.
-            bool flag = checkemailfirstrun() && int.TryParse(this.textBox_port.Text, out _);
-            if (flag)
+            if (checkemailfirstrun() && int.TryParse(this.textBox_port.Text, out _))
             {
                 TEMPerHUM.Properties.Settings.Default.fromemail = this.textBox_eMailUsername.Text.Trim();
                 TEMPerHUM.Properties.Settings.Default.fromemailpassword = this.textBox_password.Text.Trim();
@@ -451,8 +439,7 @@ namespace TEMPerV21
         {
             // Both branches set the same flag, so the result of checkemailfirstrun matters only
             // for its side effects: the log line and switching e-mail off when fields are empty.
-            bool flag = checkemailfirstrun();
-            if (flag)
+            if (checkemailfirstrun())
             {
                 GlobalV.EmailFlag.EmailAlarmSentFlag = true;
             }
@@ -465,8 +452,7 @@ namespace TEMPerV21
         private void SetIntervalSendFlag(object sender, EventArgs e)
         {
             // As in SetAlarmSentFlag, the flag is set whatever the check returns.
-            bool flag = checkemailfirstrun();
-            if (flag)
+            if (checkemailfirstrun())
             {
                 GlobalV.EmailFlag.EmailIntervalSendFlag = true;
             }
@@ -547,8 +533,7 @@ namespace TEMPerV21
             this.label_remainSendSecond.Text = Convert.ToString(this.hScrollBarTimeNow());
             // Timers are restored from the saved flags only when the basic fields are filled in.
             // Otherwise everything is forced off, including the enable box.
-            bool flag = checkemailfirstrun();
-            if (flag)
+            if (checkemailfirstrun())
             {
                 if (TEMPerHUM.Properties.Settings.Default.Email_AlarmFlag)
                 {
@@ -615,8 +600,7 @@ namespace TEMPerV21
             {
                 this.groupBox_checkbox_panel.Enabled = false;
             }
-            bool flag = checkemailfirstrun();
-            if (flag)
+            if (checkemailfirstrun())
             {
                 if (TEMPerHUM.Properties.Settings.Default.Email_AlarmFlag)
                 {
@@ -698,34 +682,29 @@ namespace TEMPerV21
         {
             string str;
             int num;
-            bool flag8;
+            bool isValid;
             // Validates fields in a fixed order and stops at the first failure. With mode 0 the
             // message appears in a box; any other mode writes it to the main log instead. Most
             // failures also stop all three timers so a bad setup does not retry on every tick.
             if (this.textBox_pop3SmtpSever.Text == "")
             {
-                flag8 = this.timerEmailSend.Enabled;
-                if (flag8)
+                if (this.timerEmailSend.Enabled)
                 {
                     this.timerEmailSend.Enabled = false;
                 }
-                flag8 = this.timerEmailAlarm.Enabled;
-                if (flag8)
+                if (this.timerEmailAlarm.Enabled)
                 {
                     this.timerEmailAlarm.Enabled = false;
                 }
-                flag8 = this.timerEmaillisenTimeFlag.Enabled;
-                if (flag8)
+                if (this.timerEmaillisenTimeFlag.Enabled)
                 {
                     this.timerEmaillisenTimeFlag.Enabled = false;
                 }
                 this.textBox_pop3SmtpSever.SelectAll();
-                flag8 = mode == 0;
-                if (flag8)
+                if (mode == 0)
                 {
                     str = "";
-                    flag8 = TEMPerHUM.Properties.Settings.Default.utils == 1;
-                    if (flag8)
+                    if (TEMPerHUM.Properties.Settings.Default.utils == 1)
                     {
                         str = "郵件地址不可空白!";
                     }
@@ -737,8 +716,7 @@ namespace TEMPerV21
                 }
                 else
                 {
-                    flag8 = TEMPerHUM.Properties.Settings.Default.utils == 1;
-                    if (flag8)
+                    if (TEMPerHUM.Properties.Settings.Default.utils == 1)
                     {
                         this.temper.richTextBox_log.AppendText("郵件發送地址不可空白...Email無開啟。\n");
                     }
@@ -747,32 +725,27 @@ namespace TEMPerV21
                         this.temper.richTextBox_log.AppendText("E-Mail address not be blank...Email not open.\n");
                     }
                 }
-                flag8 = false;
+                isValid = false;
             }
             else if (this.textBox_popSmtp.Text == "")
             {
-                flag8 = this.timerEmailSend.Enabled;
-                if (flag8)
+                if (this.timerEmailSend.Enabled)
                 {
                     this.timerEmailSend.Enabled = false;
                 }
-                flag8 = this.timerEmailAlarm.Enabled;
-                if (flag8)
+                if (this.timerEmailAlarm.Enabled)
                 {
                     this.timerEmailAlarm.Enabled = false;
                 }
-                flag8 = this.timerEmaillisenTimeFlag.Enabled;
-                if (flag8)
+                if (this.timerEmaillisenTimeFlag.Enabled)
                 {
                     this.timerEmaillisenTimeFlag.Enabled = false;
                 }
                 this.textBox_popSmtp.SelectAll();
-                flag8 = mode == 0;
-                if (flag8)
+                if (mode == 0)
                 {
                     str = "";
-                    flag8 = TEMPerHUM.Properties.Settings.Default.utils == 1;
-                    if (flag8)
+                    if (TEMPerHUM.Properties.Settings.Default.utils == 1)
                     {
                         str = "POP3/SMTP伺服器不可空白!";
                     }
@@ -784,8 +757,7 @@ namespace TEMPerV21
                 }
                 else
                 {
-                    flag8 = TEMPerHUM.Properties.Settings.Default.utils == 1;
-                    if (flag8)
+                    if (TEMPerHUM.Properties.Settings.Default.utils == 1)
                     {
                         this.temper.richTextBox_log.AppendText("POP3/SMTP伺服器不可空白...Email無開啟\n");
                     }
@@ -794,16 +766,14 @@ namespace TEMPerV21
                         this.temper.richTextBox_log.AppendText("POP3/SMTP Server not be blank ...Email not open.\n");
                     }
                 }
-                flag8 = false;
+                isValid = false;
             }
             else if ((this.textBox_port.Text == "") || (this.textBox_port.Text == null))
             {
-                flag8 = mode == 0;
-                if (flag8)
+                if (mode == 0)
                 {
                     str = "";
-                    flag8 = TEMPerHUM.Properties.Settings.Default.utils == 1;
-                    if (flag8)
+                    if (TEMPerHUM.Properties.Settings.Default.utils == 1)
                     {
                         str = "埠號碼不可空白!";
                     }
@@ -815,8 +785,7 @@ namespace TEMPerV21
                 }
                 else
                 {
-                    flag8 = TEMPerHUM.Properties.Settings.Default.utils == 1;
-                    if (flag8)
+                    if (TEMPerHUM.Properties.Settings.Default.utils == 1)
                     {
                         this.temper.richTextBox_log.AppendText("埠號碼不可空白...Email無開啟\n");
                     }
@@ -825,7 +794,7 @@ namespace TEMPerV21
                         this.temper.richTextBox_log.AppendText("Port not be blank...Email not open.\n");
                     }
                 }
-                flag8 = false;
+                isValid = false;
             }
             else
             {
@@ -836,12 +805,10 @@ namespace TEMPerV21
                 {
                     this.textBox_port.Focus();
                     this.textBox_port.SelectAll();
-                    flag8 = mode == 0;
-                    if (flag8)
+                    if (mode == 0)
                     {
                         str = "";
-                        flag8 = TEMPerHUM.Properties.Settings.Default.utils == 1;
-                        if (flag8)
+                        if (TEMPerHUM.Properties.Settings.Default.utils == 1)
                         {
                             str = "埠號碼格式必須為數字!";
                         }
@@ -853,8 +820,7 @@ namespace TEMPerV21
                     }
                     else
                     {
-                        flag8 = TEMPerHUM.Properties.Settings.Default.utils == 1;
-                        if (flag8)
+                        if (TEMPerHUM.Properties.Settings.Default.utils == 1)
                         {
                             this.temper.richTextBox_log.AppendText("埠號碼格式必須為數字...Email無開啟\n");
                         }
@@ -863,18 +829,16 @@ namespace TEMPerV21
                             this.temper.richTextBox_log.AppendText("Port Format must be number ...Email not open.\n");
                         }
                     }
-                    flag8 = false;
+                    isValid = false;
                 }
                 else if ((this.textBox_eUserName.Text == "") || (this.textBox_eUserName.Text == null))
                 {
                     this.textBox_eUserName.Focus();
                     this.textBox_eUserName.SelectAll();
-                    flag8 = mode == 0;
-                    if (flag8)
+                    if (mode == 0)
                     {
                         str = "";
-                        flag8 = TEMPerHUM.Properties.Settings.Default.utils == 1;
-                        if (flag8)
+                        if (TEMPerHUM.Properties.Settings.Default.utils == 1)
                         {
                             str = "密碼格式必須為數字!";
                         }
@@ -886,8 +850,7 @@ namespace TEMPerV21
                     }
                     else
                     {
-                        flag8 = TEMPerHUM.Properties.Settings.Default.utils == 1;
-                        if (flag8)
+                        if (TEMPerHUM.Properties.Settings.Default.utils == 1)
                         {
                             this.temper.richTextBox_log.AppendText("密碼不可空白...Email無開啟\n");
                         }
@@ -896,36 +859,30 @@ namespace TEMPerV21
                             this.temper.richTextBox_log.AppendText("Password not be space........Email not open.\n");
                         }
                     }
-                    flag8 = false;
+                    isValid = false;
                 }
                 else if (((this.textBox_eMailUsername.Text.Trim() != "") && (this.textBox_password.Text.Trim() != "")) && (this.textBox_pop3SmtpSever.Text != ""))
                 {
                     string email = this.textBox_eMailUsername.Text + "@" + this.textBox_pop3SmtpSever.Text;
-                    flag8 = !EmailAddressValidator.IsValidAddress(email);
-                    if (flag8)
+                    if (!EmailAddressValidator.IsValidAddress(email))
                     {
-                        flag8 = this.timerEmailSend.Enabled;
-                        if (flag8)
+                        if (this.timerEmailSend.Enabled)
                         {
                             this.timerEmailSend.Enabled = false;
                         }
-                        flag8 = this.timerEmailAlarm.Enabled;
-                        if (flag8)
+                        if (this.timerEmailAlarm.Enabled)
                         {
                             this.timerEmailAlarm.Enabled = false;
                         }
-                        flag8 = this.timerEmaillisenTimeFlag.Enabled;
-                        if (flag8)
+                        if (this.timerEmaillisenTimeFlag.Enabled)
                         {
                             this.timerEmaillisenTimeFlag.Enabled = false;
                         }
                         this.textBox_eMailUsername.Focus();
-                        flag8 = mode == 0;
-                        if (flag8)
+                        if (mode == 0)
                         {
                             str = "";
-                            flag8 = TEMPerHUM.Properties.Settings.Default.utils == 1;
-                            if (flag8)
+                            if (TEMPerHUM.Properties.Settings.Default.utils == 1)
                             {
                                 str = "郵件格式不正確!\n";
                             }
@@ -937,8 +894,7 @@ namespace TEMPerV21
                         }
                         else
                         {
-                            flag8 = TEMPerHUM.Properties.Settings.Default.utils == 1;
-                            if (flag8)
+                            if (TEMPerHUM.Properties.Settings.Default.utils == 1)
                             {
                                 this.temper.richTextBox_log.AppendText("郵件格式不正確...Email無開啟\n");
                             }
@@ -947,31 +903,26 @@ namespace TEMPerV21
                                 this.temper.richTextBox_log.AppendText("E-Mail not Format...........Email not open\n");
                             }
                         }
-                        flag8 = false;
+                        isValid = false;
                     }
                     else if ((this.textBox_toEmail.Text.Trim() == "") && (this.textBox_toEmail2.Text.Trim() == ""))
                     {
-                        flag8 = this.timerEmailSend.Enabled;
-                        if (flag8)
+                        if (this.timerEmailSend.Enabled)
                         {
                             this.timerEmailSend.Enabled = false;
                         }
-                        flag8 = this.timerEmailAlarm.Enabled;
-                        if (flag8)
+                        if (this.timerEmailAlarm.Enabled)
                         {
                             this.timerEmailAlarm.Enabled = false;
                         }
-                        flag8 = this.timerEmaillisenTimeFlag.Enabled;
-                        if (flag8)
+                        if (this.timerEmaillisenTimeFlag.Enabled)
                         {
                             this.timerEmaillisenTimeFlag.Enabled = false;
                         }
-                        flag8 = mode == 0;
-                        if (flag8)
+                        if (mode == 0)
                         {
                             str = "";
-                            flag8 = TEMPerHUM.Properties.Settings.Default.utils == 1;
-                            if (flag8)
+                            if (TEMPerHUM.Properties.Settings.Default.utils == 1)
                             {
                                 str = "電子郵件地址欄位空白填寫,請填至少一筆！";
                             }
@@ -983,8 +934,7 @@ namespace TEMPerV21
                         }
                         else
                         {
-                            flag8 = TEMPerHUM.Properties.Settings.Default.utils == 1;
-                            if (flag8)
+                            if (TEMPerHUM.Properties.Settings.Default.utils == 1)
                             {
                                 this.temper.richTextBox_log.AppendText("Email格式不正確...Email無開啟\n");
                             }
@@ -993,44 +943,38 @@ namespace TEMPerV21
                                 this.temper.richTextBox_log.AppendText("email address not be blank...Email not open.\n");
                             }
                         }
-                        flag8 = false;
+                        isValid = false;
                     }
                     else
                     {
-                        bool flag6 = true;
+                        bool toEmailValid = true;
                         if (this.textBox_toEmail.Text.Trim() != "")
                         {
-                            flag8 = EmailAddressValidator.IsValidAddress(this.textBox_toEmail.Text);
-                            if (flag8)
+                            if (EmailAddressValidator.IsValidAddress(this.textBox_toEmail.Text))
                             {
-                                flag6 = true;
+                                toEmailValid = true;
                             }
                             else
                             {
-                                flag6 = false;
+                                toEmailValid = false;
                                 this.textBox_toEmail.Focus();
                                 this.textBox_toEmail.SelectAll();
-                                flag8 = this.timerEmailSend.Enabled;
-                                if (flag8)
+                                if (this.timerEmailSend.Enabled)
                                 {
                                     this.timerEmailSend.Enabled = false;
                                 }
-                                flag8 = this.timerEmailAlarm.Enabled;
-                                if (flag8)
+                                if (this.timerEmailAlarm.Enabled)
                                 {
                                     this.timerEmailAlarm.Enabled = false;
                                 }
-                                flag8 = this.timerEmaillisenTimeFlag.Enabled;
-                                if (flag8)
+                                if (this.timerEmaillisenTimeFlag.Enabled)
                                 {
                                     this.timerEmaillisenTimeFlag.Enabled = false;
                                 }
-                                flag8 = mode == 0;
-                                if (flag8)
+                                if (mode == 0)
                                 {
                                     str = "";
-                                    flag8 = TEMPerHUM.Properties.Settings.Default.utils == 1;
-                                    if (flag8)
+                                    if (TEMPerHUM.Properties.Settings.Default.utils == 1)
                                     {
                                         str = "接受郵件欄位格式不正確!";
                                     }
@@ -1042,8 +986,7 @@ namespace TEMPerV21
                                 }
                                 else
                                 {
-                                    flag8 = TEMPerHUM.Properties.Settings.Default.utils == 1;
-                                    if (flag8)
+                                    if (TEMPerHUM.Properties.Settings.Default.utils == 1)
                                     {
                                         this.temper.richTextBox_log.AppendText("接受郵件欄位格式不正確...Email無開啟.\n");
                                     }
@@ -1054,40 +997,34 @@ namespace TEMPerV21
                                 }
                             }
                         }
-                        bool flag7 = true;
+                        bool toEmail2Valid = true;
                         if (this.textBox_toEmail2.Text.Trim() != "")
                         {
-                            flag8 = EmailAddressValidator.IsValidAddress(this.textBox_toEmail2.Text);
-                            if (flag8)
+                            if (EmailAddressValidator.IsValidAddress(this.textBox_toEmail2.Text))
                             {
-                                flag7 = true;
+                                toEmail2Valid = true;
                             }
                             else
                             {
-                                flag7 = false;
+                                toEmail2Valid = false;
                                 this.textBox_toEmail2.Focus();
                                 this.textBox_toEmail2.SelectAll();
-                                flag8 = this.timerEmailSend.Enabled;
-                                if (flag8)
+                                if (this.timerEmailSend.Enabled)
                                 {
                                     this.timerEmailSend.Enabled = false;
                                 }
-                                flag8 = this.timerEmailAlarm.Enabled;
-                                if (flag8)
+                                if (this.timerEmailAlarm.Enabled)
                                 {
                                     this.timerEmailAlarm.Enabled = false;
                                 }
-                                flag8 = this.timerEmaillisenTimeFlag.Enabled;
-                                if (flag8)
+                                if (this.timerEmaillisenTimeFlag.Enabled)
                                 {
                                     this.timerEmaillisenTimeFlag.Enabled = false;
                                 }
-                                flag8 = mode == 0;
-                                if (flag8)
+                                if (mode == 0)
                                 {
                                     str = "";
-                                    flag8 = TEMPerHUM.Properties.Settings.Default.utils == 1;
-                                    if (flag8)
+                                    if (TEMPerHUM.Properties.Settings.Default.utils == 1)
                                     {
                                         str = "接受郵件(2)欄位格式不正確!";
                                     }
@@ -1099,8 +1036,7 @@ namespace TEMPerV21
                                 }
                                 else
                                 {
-                                    flag8 = TEMPerHUM.Properties.Settings.Default.utils == 1;
-                                    if (flag8)
+                                    if (TEMPerHUM.Properties.Settings.Default.utils == 1)
                                     {
                                         this.temper.richTextBox_log.AppendText("接受郵件(2)欄位格式不正確...Email無開啟.\n");
                                     }
@@ -1112,33 +1048,28 @@ namespace TEMPerV21
                             }
                         }
                         // The result is true only when every filled recipient is valid.
-                        flag8 = flag6 && flag7;
+                        isValid = toEmailValid && toEmail2Valid;
                     }
                 }
                 else
                 {
                     this.textBox_eMailUsername.Focus();
-                    flag8 = this.timerEmailSend.Enabled;
-                    if (flag8)
+                    if (this.timerEmailSend.Enabled)
                     {
                         this.timerEmailSend.Enabled = false;
                     }
-                    flag8 = this.timerEmailAlarm.Enabled;
-                    if (flag8)
+                    if (this.timerEmailAlarm.Enabled)
                     {
                         this.timerEmailAlarm.Enabled = false;
                     }
-                    flag8 = this.timerEmaillisenTimeFlag.Enabled;
-                    if (flag8)
+                    if (this.timerEmaillisenTimeFlag.Enabled)
                     {
                         this.timerEmaillisenTimeFlag.Enabled = false;
                     }
-                    flag8 = mode == 0;
-                    if (flag8)
+                    if (mode == 0)
                     {
                         str = "";
-                        flag8 = TEMPerHUM.Properties.Settings.Default.utils == 1;
-                        if (flag8)
+                        if (TEMPerHUM.Properties.Settings.Default.utils == 1)
                         {
                             str = "電郵發送地址不可空白!";
                         }
@@ -1150,8 +1081,7 @@ namespace TEMPerV21
                     }
                     else
                     {
-                        flag8 = TEMPerHUM.Properties.Settings.Default.utils == 1;
-                        if (flag8)
+                        if (TEMPerHUM.Properties.Settings.Default.utils == 1)
                         {
                             this.temper.richTextBox_log.AppendText("電郵發送地址不可空白...Email無開啟.\n");
                         }
@@ -1160,10 +1090,10 @@ namespace TEMPerV21
                             this.temper.richTextBox_log.AppendText("E-mail sending address can not be left blank...Email not open.\n");
                         }
                     }
-                    flag8 = false;
+                    isValid = false;
                 }
             }
-            return flag8;
+            return isValid;
         }
 
         public void ShowText(object msg)
@@ -1232,8 +1162,7 @@ namespace TEMPerV21
         {
             // The enable box has an effect only when the basic fields pass the check. Otherwise
             // the check has already cleared it.
-            bool flag = checkemailfirstrun();
-            if (flag)
+            if (checkemailfirstrun())
             {
                 // Turning the box off and on again makes its CheckedChanged handler run again.
                 // This restarts the matching timer and countdown after e-mail is re-enabled.
@@ -1287,7 +1216,7 @@ namespace TEMPerV21
             // so they must stay plain integers.
             if ((this.hScrollBar_emailTimer.Value >= 60) && (this.hScrollBar_emailTimer.Value < 119))
             {
-                this.textBox_timeValue.Text = Convert.ToString((int)((this.hScrollBar_emailTimer.Value - 60) + 1));
+                this.textBox_timeValue.Text = Convert.ToString((this.hScrollBar_emailTimer.Value - 60) + 1);
                 this.textBox_timeUnit.Text = "(分)";
                 this.label_remainSendSecond.Text = (Convert.ToInt32(this.textBox_timeValue.Text) * 60).ToString();
                 this.label_timerValue.Text = (Convert.ToInt32(this.label_remainSendSecond.Text) * 0x3e8).ToString();
@@ -1297,7 +1226,7 @@ namespace TEMPerV21
             // is 7200 s and 7200000 ms.
             if ((this.hScrollBar_emailTimer.Value >= 119) && (this.hScrollBar_emailTimer.Value <= 180))
             {
-                this.textBox_timeValue.Text = Convert.ToString((int)((this.hScrollBar_emailTimer.Value - 119) + 1));
+                this.textBox_timeValue.Text = Convert.ToString((this.hScrollBar_emailTimer.Value - 119) + 1);
                 this.textBox_timeUnit.Text = "(小時)";
                 this.label_remainSendSecond.Text = (Convert.ToInt32(this.textBox_timeValue.Text) * 0xe10).ToString();
                 this.label_timerValue.Text = (Convert.ToInt32(this.label_remainSendSecond.Text) * 0x3e8).ToString();
@@ -1345,8 +1274,7 @@ namespace TEMPerV21
         {
             // Each interval tick validates in mode 0, so a failure shows a message box and
             // interval sending is switched off.
-            bool flag = this.checkemail(0);
-            if (flag)
+            if (this.checkemail(0))
             {
                 this.RunThread();
             }
@@ -1358,8 +1286,7 @@ namespace TEMPerV21
             }
             // After every tick the countdown restarts at the interval in seconds. Example: an
             // interval of 60000 ms gives a countdown of 60.
-            int num = 0;
-            num = this.timerEmailSend.Interval / 0x3e8;
+            int num = this.timerEmailSend.Interval / 0x3e8;
             this.progressBar_time.Maximum = num;
             this.progressBar_time.Value = num;
             this.label_remainSendSecond.Text = Convert.ToString(num);
@@ -1420,8 +1347,7 @@ namespace TEMPerV21
 
         private void timerEmailAlarm_Tick(object sender, EventArgs e)
         {
-            bool flag = this.checkemail(0);
-            if (flag)
+            if (this.checkemail(0))
             {
                 // A device handle of -1 means no sensor is open. Both send timers stop and the
                 // method returns before any reading is taken. The user must re-enable alarm
@@ -1448,7 +1374,7 @@ namespace TEMPerV21
                     this.SendMail();
                     this.progressBar_time.Maximum = this.timerEmailAlarm.Interval / 0x3e8;
                     this.progressBar_time.Value = this.timerEmailAlarm.Interval / 0x3e8;
-                    this.label_remainSendSecond.Text = Convert.ToString((int)(this.timerEmailAlarm.Interval / 0x3e8));
+                    this.label_remainSendSecond.Text = Convert.ToString(this.timerEmailAlarm.Interval / 0x3e8);
                 }
             }
             else
@@ -1457,8 +1383,7 @@ namespace TEMPerV21
                 this.timerEmailAlarm.Enabled = false;
                 this.ch_SendTimeFlag.Checked = false;
             }
-            int num = 0;
-            num = this.timerEmailAlarm.Interval / 0x3e8;
+            int num = this.timerEmailAlarm.Interval / 0x3e8;
             this.progressBar_time.Maximum = num;
             this.progressBar_time.Value = num;
             this.label_remainSendSecond.Text = Convert.ToString(num);
@@ -1466,9 +1391,7 @@ namespace TEMPerV21
 
         private void ch_SendTimeFlag_CheckedChanged(object sender, EventArgs e)
         {
-            bool flag;
-            flag = this.ch_SendTimeFlag.Checked;
-            if (flag)
+            if (this.ch_SendTimeFlag.Checked)
             {
                 this.hScrollBar_emailTimer.Enabled = false;
                 // The alarm check runs at the interval chosen on the scroll bar. label_timerValue
@@ -1481,8 +1404,7 @@ namespace TEMPerV21
                 this.checkBox_AlarmTimerFlag.Enabled = false;
                 this.timerEmailAlarm.Start();
                 this.timerEmailAlarm.Enabled = true;
-                flag = this.checkBox_AlarmTimerFlag.Checked;
-                if (!flag)
+                if (!this.checkBox_AlarmTimerFlag.Checked)
                 {
                     this.timerEmaillisenTimeFlag.Start();
                     this.timerEmaillisenTimeFlag.Enabled = true;
@@ -1496,8 +1418,7 @@ namespace TEMPerV21
                 this.checkBox_AlarmTimerFlag.Enabled = true;
                 this.timerEmailAlarm.Stop();
                 this.timerEmailAlarm.Enabled = false;
-                flag = this.checkBox_AlarmTimerFlag.Checked;
-                if (!flag)
+                if (!this.checkBox_AlarmTimerFlag.Checked)
                 {
                     this.timerEmaillisenTimeFlag.Start();
                     this.timerEmaillisenTimeFlag.Enabled = false;
