@@ -91,7 +91,7 @@ namespace TEMPerHUM.Tests
             app.On(() =>
             {
                 Reflect.Get<TextBox>(email, "textBox_port").Text = "2525";
-                Reflect.Get<CheckBox>(email, "EmailEable").Checked = true;
+                Reflect.Get<CheckBox>(email, "EmailEnable").Checked = true;
                 Reflect.Get<HScrollBar>(email, "hScrollBar_emailTimer").Value = 75;
                 email.BeginInvoke(new Action(() => Reflect.Call(email, "btEmailSetting_Click", null, EventArgs.Empty)));
             });
@@ -107,7 +107,7 @@ namespace TEMPerHUM.Tests
             Assert.Equal(new object[] { "boss@example.com", "2525", "monitor", true, 75, "16" }, app.On(() => new object[]
             {
                 Reflect.Get<TextBox>(again, "textBox_toEmail2").Text, Reflect.Get<TextBox>(again, "textBox_port").Text,
-                Reflect.Get<TextBox>(again, "textBox_eUserName").Text, Reflect.Get<CheckBox>(again, "EmailEable").Checked,
+                Reflect.Get<TextBox>(again, "textBox_eUserName").Text, Reflect.Get<CheckBox>(again, "EmailEnable").Checked,
                 Reflect.Get<HScrollBar>(again, "hScrollBar_emailTimer").Value, Reflect.Get<TextBox>(again, "textBox_timeValue").Text,
             }));
         }

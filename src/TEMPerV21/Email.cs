@@ -19,8 +19,8 @@ namespace TEMPerV21
         public TEMPer temper;
         private EmailAddressValidator emailValidator;
         private System.Threading.Thread mailThread;
-        private int listSendInterval;
-        private int failSendInterval;
+        private int sentCount;
+        private int failedCount;
         public bool IsExists;
         /// <summary>
         /// Up to five worker threads for interval sends. Each thread has a ManualResetEvent at the
@@ -36,17 +36,17 @@ namespace TEMPerV21
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Label lb_sendTag;
         private System.Windows.Forms.GroupBox groupBox_Send;
-        private System.Windows.Forms.TextBox textBox_pop3SmtpSever;
+        private System.Windows.Forms.TextBox textBox_pop3SmtpServer;
         private System.Windows.Forms.TextBox textBox_popSmtp;
-        private System.Windows.Forms.ComboBox cbListCity;
+        private System.Windows.Forms.ComboBox cbListProvider;
         private System.Windows.Forms.Label label_tname;
         private System.Windows.Forms.Label label_receiveEmail;
-        private System.Windows.Forms.Label label_pop3SmtpSever;
-        private System.Windows.Forms.Label label_popSmtpCpompany;
+        private System.Windows.Forms.Label label_pop3SmtpServer;
+        private System.Windows.Forms.Label label_popSmtpCompany;
         private System.Windows.Forms.Label label_title;
         private System.Windows.Forms.Label label_receiveEMail2;
         private System.Windows.Forms.Label label_tname2;
-        private System.Windows.Forms.TextBox textBox_ip;
+        private System.Windows.Forms.TextBox textBox_title;
         private System.Windows.Forms.TextBox textBox_comName;
         private System.Windows.Forms.Label label_password;
         private System.Windows.Forms.TextBox textBox_TName;
@@ -60,10 +60,10 @@ namespace TEMPerV21
         private System.Windows.Forms.Button btEmailSetting;
         private System.Windows.Forms.Timer timerEmailSend;
         private System.Windows.Forms.GroupBox groupBox_checkbox_panel;
-        private System.Windows.Forms.CheckBox checkBox_AlarmTimerFlag;
-        private System.Windows.Forms.CheckBox ch_SendTimeFlag;
-        private System.Windows.Forms.GroupBox gropBox_SendReceiver;
-        private System.Windows.Forms.CheckBox EmailEable;
+        private System.Windows.Forms.CheckBox checkBox_IntervalSendFlag;
+        private System.Windows.Forms.CheckBox checkBox_AlarmSendFlag;
+        private System.Windows.Forms.GroupBox groupBox_SendReceiver;
+        private System.Windows.Forms.CheckBox EmailEnable;
         private System.Windows.Forms.GroupBox groupBox_t_panel;
         private System.Windows.Forms.GroupBox groupBox_timeValue;
         private System.Windows.Forms.HScrollBar hScrollBar_emailTimer;
@@ -73,7 +73,7 @@ namespace TEMPerV21
         private System.Windows.Forms.ProgressBar progressBar_time;
         private System.Windows.Forms.GroupBox groupBox_r_panel;
         private System.Windows.Forms.Label label_remainSendSecond;
-        private System.Windows.Forms.Timer timerEmaillisenTimeFlag;
+        private System.Windows.Forms.Timer timerEmailCountdown;
         private System.Windows.Forms.Label label_timerValue;
         private System.Windows.Forms.Label label_log;
         private System.Windows.Forms.Label label_timerString;
@@ -83,11 +83,11 @@ namespace TEMPerV21
         private System.Windows.Forms.TextBox textBox_eUserName;
         private System.Windows.Forms.Label label_userName;
 
-        public void changeText(Label lblTxt, int ii, int jj, string errormsg)
+        public void changeText(Label lblTxt, int sentReports, int failedReports, string errormsg)
         {
             // Example: 3 successes and 2 failures show "3  member, 5". The second number is the
             // total of attempts, not the failures.
-            lblTxt.Text = Convert.ToString(ii) + "  member, " + Convert.ToString(ii + jj);
+            lblTxt.Text = Convert.ToString(sentReports) + "  member, " + Convert.ToString(sentReports + failedReports);
             // Only failed sends pass a non-empty message, so successes add nothing to the main
             // log.
             if (errormsg != "")
@@ -111,8 +111,8 @@ namespace TEMPerV21
             this.temper = null;
             this.emailValidator = new EmailAddressValidator();
             this.mailThread = null;
-            this.listSendInterval = 0;
-            this.failSendInterval = 0;
+            this.sentCount = 0;
+            this.failedCount = 0;
             this.IsExists = true;
             this.EmailThread = new System.Threading.Thread[5];
             this.allDone = new System.Threading.ManualResetEvent[5];
@@ -120,7 +120,7 @@ namespace TEMPerV21
             this.InitializeComponent();
         }
 
-        public void SendEmail2()
+        public void SendEmailLoop()
         {
             // Worker loop. Each pass builds and sends one report, then blocks on its slot's event
             // until RunThread sets it again. The loop ends only when IsExists is false or the From
@@ -155,14 +155,14 @@ namespace TEMPerV21
                     if (this.timerEmailAlarm.Enabled)
                     {
                         this.timerEmailAlarm.Enabled = false;
-                        base.BeginInvoke(method, this.ch_SendTimeFlag, false);
+                        base.BeginInvoke(method, this.checkBox_AlarmSendFlag, false);
                     }
                     if (this.timerEmailSend.Enabled)
                     {
                         this.timerEmailSend.Enabled = false;
-                        base.BeginInvoke(method, this.checkBox_AlarmTimerFlag, false);
+                        base.BeginInvoke(method, this.checkBox_IntervalSendFlag, false);
                     }
-                    this.timerEmaillisenTimeFlag.Enabled = false;
+                    this.timerEmailCountdown.Enabled = false;
                     if (TEMPerHUM.Properties.Settings.Default.utils == 1)
                     {
                         MessageBox.Show("郵件格式不正確!");
@@ -222,11 +222,11 @@ namespace TEMPerV21
                     // The success and failure counters are shared by all worker threads and the
                     // alarm path, so they are counted atomically. They feed the status label
                     // through changeText.
-                    Interlocked.Increment(ref this.listSendInterval);
+                    Interlocked.Increment(ref this.sentCount);
                 }
                 catch (SmtpException exception)
                 {
-                    Interlocked.Increment(ref this.failSendInterval);
+                    Interlocked.Increment(ref this.failedCount);
                     object[] objArray3 = new object[] { exception.InnerException, ",....[SmtpException]", exception.Message, ",SmtpException......\n" };
                     errorMessage = string.Concat(objArray3);
                 }
@@ -234,7 +234,7 @@ namespace TEMPerV21
                 {
                     object[] objArray4 = new object[] { exception2.InnerException, ",....[Exception]", exception2.Message, "Exception!!......\n" };
                     errorMessage = string.Concat(objArray4);
-                    Interlocked.Increment(ref this.failSendInterval);
+                    Interlocked.Increment(ref this.failedCount);
                 }
                 finally
                 {
@@ -242,7 +242,7 @@ namespace TEMPerV21
                     // therefore waits until the UI thread has drawn the counts before it disposes
                     // the message and parks.
                     changeUIValue method = new changeUIValue(this.changeText);
-                    base.Invoke(method, this.lb_sendTag, this.listSendInterval, this.failSendInterval, errorMessage);
+                    base.Invoke(method, this.lb_sendTag, this.sentCount, this.failedCount, errorMessage);
                     message.Dispose();
                     client.Dispose();
                     // Parks the thread until RunThread sets this slot's event for the next send.
@@ -254,7 +254,7 @@ namespace TEMPerV21
         public void SendMail()
         {
             // Single-shot send used by the alarm timer on the UI thread. It builds the same report
-            // as SendEmail2 but does not loop or wait on an event.
+            // as SendEmailLoop but does not loop or wait on an event.
             MailMessage message = new MailMessage();
             string str = TEMPerHUM.Properties.Settings.Default.fromemail + "@" + TEMPerHUM.Properties.Settings.Default.mailpop3smtp;
             int portNumber = Convert.ToInt32(this.textBox_port.Text);
@@ -272,14 +272,14 @@ namespace TEMPerV21
                 if (this.timerEmailAlarm.Enabled)
                 {
                     this.timerEmailAlarm.Enabled = false;
-                    base.BeginInvoke(method, this.ch_SendTimeFlag, false);
+                    base.BeginInvoke(method, this.checkBox_AlarmSendFlag, false);
                 }
                 if (this.timerEmailSend.Enabled)
                 {
                     this.timerEmailSend.Enabled = false;
-                    base.BeginInvoke(method, this.checkBox_AlarmTimerFlag, false);
+                    base.BeginInvoke(method, this.checkBox_IntervalSendFlag, false);
                 }
-                this.timerEmaillisenTimeFlag.Enabled = false;
+                this.timerEmailCountdown.Enabled = false;
                 if (TEMPerHUM.Properties.Settings.Default.utils == 1)
                 {
                     MessageBox.Show("郵件格式不正確!");
@@ -294,7 +294,7 @@ namespace TEMPerV21
                 }
                 return;
             }
-            // Recipients are chosen with the same rules as SendEmail2: both joined with a comma,
+            // Recipients are chosen with the same rules as SendEmailLoop: both joined with a comma,
             // or whichever single one is set.
             if ((((TEMPerHUM.Properties.Settings.Default.toemail != "") && (TEMPerHUM.Properties.Settings.Default.toemail != null)) && (TEMPerHUM.Properties.Settings.Default.toemail2 != "")) && (TEMPerHUM.Properties.Settings.Default.toemail2 != null))
             {
@@ -324,14 +324,14 @@ namespace TEMPerV21
             {
                 client.Credentials = new NetworkCredential(userName, fromemailpassword);
                 // Replaces the process-wide certificate callback. The rule is the same as in
-                // SendEmail2: only a certificate with no policy errors is accepted.
+                // SendEmailLoop: only a certificate with no policy errors is accepted.
                 ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(Email.ValidateMailServerCertificate);
                 client.Send(message);
-                Interlocked.Increment(ref this.listSendInterval);
+                Interlocked.Increment(ref this.sentCount);
             }
             catch (SmtpException exception)
             {
-                Interlocked.Increment(ref this.failSendInterval);
+                Interlocked.Increment(ref this.failedCount);
                 object[] objArray3 = new object[] { exception.InnerException, ",....[SmtpException]", exception.Message, ",SmtpException......\n" };
                 errorMessage = string.Concat(objArray3);
             }
@@ -339,14 +339,14 @@ namespace TEMPerV21
             {
                 object[] objArray4 = new object[] { exception2.InnerException, ",....[Exception]", exception2.Message, "Exception!!......\n" };
                 errorMessage = string.Concat(objArray4);
-                Interlocked.Increment(ref this.failSendInterval);
+                Interlocked.Increment(ref this.failedCount);
             }
             finally
             {
                 changeUIValue method = new changeUIValue(this.changeText);
                 // Runs on the UI thread when called from the alarm tick, so Invoke runs the update
                 // directly.
-                base.Invoke(method, this.lb_sendTag, this.listSendInterval, this.failSendInterval, errorMessage);
+                base.Invoke(method, this.lb_sendTag, this.sentCount, this.failedCount, errorMessage);
                 message.Dispose();
                 client.Dispose();
             }
@@ -354,7 +354,7 @@ namespace TEMPerV21
 
         public string sendMessageToEmail()
         {
-            // The report body is the text in textBox_ip, the sensor time, then temperature and
+            // The report body is the text in textBox_title, the sensor time, then temperature and
             // humidity, each with three values in brackets, then the dew point. The bracketed
             // values are separated by ideographic spaces (U+3000). str2 is empty on both branches
             // of isCF, so the body ends with blank lines.
@@ -367,7 +367,7 @@ namespace TEMPerV21
             {
                 str2 = "";
             }
-            string[] parts = new string[] { this.textBox_ip.Text, "\r\n\r\n[", TEMPer.vsensor.Time, "]\r\n", this.temper.lb_currentTemper.Text, " (", this.temper.lb_maxTemper.Text, 
+            string[] parts = new string[] { this.textBox_title.Text, "\r\n\r\n[", TEMPer.vsensor.Time, "]\r\n", this.temper.lb_currentTemper.Text, " (", this.temper.lb_maxTemper.Text, 
                 "\u3000", this.temper.lb_minTemper.Text, "\u3000", this.temper.lb_avgTemper.Text, ")\r\n", this.temper.lb_currentHUM.Text, " (", this.temper.lb_maxHUM.Text, "\u3000", this.temper.lb_minHUM.Text, 
                 "\u3000", this.temper.lb_avgHUM.Text, ")\r\nDew Point:  ", this.temper.lb_dew.Text, "\r\n", str2, "\r\n\r\n"
              };
@@ -385,7 +385,7 @@ namespace TEMPerV21
                 TEMPerHUM.Properties.Settings.Default.fromemailpassword = this.textBox_password.Text.Trim();
                 TEMPerHUM.Properties.Settings.Default.toemail2 = this.textBox_toEmail2.Text.Trim();
                 TEMPerHUM.Properties.Settings.Default.toemail = this.textBox_toEmail.Text.Trim();
-                TEMPerHUM.Properties.Settings.Default.mailpop3smtp = this.textBox_pop3SmtpSever.Text.Trim();
+                TEMPerHUM.Properties.Settings.Default.mailpop3smtp = this.textBox_pop3SmtpServer.Text.Trim();
                 // The second name box is stored as receiverName and the first as receiverName2.
                 // initemail and the load handlers read them back the same way, so the pairing
                 // stays consistent.
@@ -396,9 +396,9 @@ namespace TEMPerV21
                 TEMPerHUM.Properties.Settings.Default.EmailUserName = this.textBox_eUserName.Text;
                 // The port box holds an integer, as checked above.
                 TEMPerHUM.Properties.Settings.Default.SmtpPort = Convert.ToInt32(this.textBox_port.Text);
-                TEMPerHUM.Properties.Settings.Default.Email_1by1Flag = this.checkBox_AlarmTimerFlag.Checked;
-                TEMPerHUM.Properties.Settings.Default.Email_AlarmFlag = this.ch_SendTimeFlag.Checked;
-                TEMPerHUM.Properties.Settings.Default.Email_enableFlag = this.EmailEable.Checked;
+                TEMPerHUM.Properties.Settings.Default.Email_1by1Flag = this.checkBox_IntervalSendFlag.Checked;
+                TEMPerHUM.Properties.Settings.Default.Email_AlarmFlag = this.checkBox_AlarmSendFlag.Checked;
+                TEMPerHUM.Properties.Settings.Default.Email_enableFlag = this.EmailEnable.Checked;
                 TEMPerHUM.Properties.Settings.Default.Email_hScrollBar = this.hScrollBar_emailTimer.Value;
                 TEMPerHUM.Properties.Settings.Default.Save();
                 TEMPerHUM.Properties.Settings.Default.Save();
@@ -428,7 +428,7 @@ namespace TEMPerV21
             this.textBox_password.Text = TEMPerHUM.Properties.Settings.Default.fromemailpassword;
             this.textBox_toEmail.Text = TEMPerHUM.Properties.Settings.Default.toemail;
             this.textBox_toEmail2.Text = TEMPerHUM.Properties.Settings.Default.toemail2;
-            this.textBox_pop3SmtpSever.Text = TEMPerHUM.Properties.Settings.Default.mailpop3smtp;
+            this.textBox_pop3SmtpServer.Text = TEMPerHUM.Properties.Settings.Default.mailpop3smtp;
             this.textBox_TName2.Text = TEMPerHUM.Properties.Settings.Default.receiverName;
             this.textBox_TName.Text = TEMPerHUM.Properties.Settings.Default.receiverName2;
             this.textBox_popSmtp.Text = TEMPerHUM.Properties.Settings.Default.popsmtp;
@@ -462,40 +462,40 @@ namespace TEMPerV21
             }
         }
 
-        private void cbListCity_SelectedIndexChanged(object sender, EventArgs e)
+        private void cbListProvider_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Presets are picked by position. The case numbers must match the order of the five
-            // items loaded from resources into cbListCity. An index of -1, or any other index not
+            // items loaded from resources into cbListProvider. An index of -1, or any other index not
             // listed, leaves the boxes unchanged.
-            switch (this.cbListCity.SelectedIndex)
+            switch (this.cbListProvider.SelectedIndex)
             {
                 case 0:
                     this.textBox_popSmtp.Text = "smtp.gmail.com";
-                    this.textBox_pop3SmtpSever.Text = "mail.google.com";
+                    this.textBox_pop3SmtpServer.Text = "mail.google.com";
                     this.textBox_port.Text = "587";
                     break;
 
                 case 1:
                     this.textBox_popSmtp.Text = "smtp.ymail.com";
-                    this.textBox_pop3SmtpSever.Text = "mail.yahoo.com";
+                    this.textBox_pop3SmtpServer.Text = "mail.yahoo.com";
                     this.textBox_port.Text = "587";
                     break;
 
                 case 2:
                     this.textBox_popSmtp.Text = "smtp.view.sina.com";
-                    this.textBox_pop3SmtpSever.Text = "mail.sina.com";
+                    this.textBox_pop3SmtpServer.Text = "mail.sina.com";
                     this.textBox_port.Text = "587";
                     break;
 
                 case 3:
                     this.textBox_popSmtp.Text = "smtp.mail.163.com";
-                    this.textBox_pop3SmtpSever.Text = "mail.163.com";
+                    this.textBox_pop3SmtpServer.Text = "mail.163.com";
                     this.textBox_port.Text = "25";
                     break;
 
                 case 4:
                     this.textBox_popSmtp.Text = "smtp.eyou.net";
-                    this.textBox_pop3SmtpSever.Text = "pop3.eyou.net";
+                    this.textBox_pop3SmtpServer.Text = "pop3.eyou.net";
                     this.textBox_port.Text = "465";
                     break;
             }
@@ -508,21 +508,21 @@ namespace TEMPerV21
             this.textBox_password.Text = TEMPerHUM.Properties.Settings.Default.fromemailpassword;
             this.textBox_toEmail.Text = TEMPerHUM.Properties.Settings.Default.toemail;
             this.textBox_toEmail2.Text = TEMPerHUM.Properties.Settings.Default.toemail2;
-            this.textBox_pop3SmtpSever.Text = TEMPerHUM.Properties.Settings.Default.mailpop3smtp;
+            this.textBox_pop3SmtpServer.Text = TEMPerHUM.Properties.Settings.Default.mailpop3smtp;
             this.textBox_TName2.Text = TEMPerHUM.Properties.Settings.Default.receiverName;
             this.textBox_TName.Text = TEMPerHUM.Properties.Settings.Default.receiverName2;
             this.textBox_popSmtp.Text = TEMPerHUM.Properties.Settings.Default.popsmtp;
             this.textBox_comName.Text = TEMPerHUM.Properties.Settings.Default.sendName;
             this.textBox_eUserName.Text = TEMPerHUM.Properties.Settings.Default.EmailUserName;
             this.textBox_port.Text = TEMPerHUM.Properties.Settings.Default.SmtpPort.ToString();
-            this.EmailEable.Checked = TEMPerHUM.Properties.Settings.Default.Email_enableFlag;
-            this.checkBox_AlarmTimerFlag.Checked = TEMPerHUM.Properties.Settings.Default.Email_1by1Flag;
+            this.EmailEnable.Checked = TEMPerHUM.Properties.Settings.Default.Email_enableFlag;
+            this.checkBox_IntervalSendFlag.Checked = TEMPerHUM.Properties.Settings.Default.Email_1by1Flag;
             // Each assignment to Value must be within the scroll bar's range of 1..180. A saved
             // value outside that range throws.
             this.hScrollBar_emailTimer.Value = TEMPerHUM.Properties.Settings.Default.Email_hScrollBar;
             this.hScrollBarTimeChange();
             // After hScrollBarTimeChange, so that the alarm timer takes the restored interval.
-            this.ch_SendTimeFlag.Checked = TEMPerHUM.Properties.Settings.Default.Email_AlarmFlag;
+            this.checkBox_AlarmSendFlag.Checked = TEMPerHUM.Properties.Settings.Default.Email_AlarmFlag;
             // Maximum is set before Value, because a ProgressBar rejects a Value above its
             // Maximum.
             this.progressBar_time.Maximum = this.hScrollBarTimeNow();
@@ -537,7 +537,7 @@ namespace TEMPerV21
             {
                 if (TEMPerHUM.Properties.Settings.Default.Email_AlarmFlag)
                 {
-                    this.ch_SendTimeFlag.Checked = true;
+                    this.checkBox_AlarmSendFlag.Checked = true;
                     this.timerEmailAlarm.Enabled = true;
                 }
                 else
@@ -547,7 +547,7 @@ namespace TEMPerV21
                 if (TEMPerHUM.Properties.Settings.Default.Email_1by1Flag)
                 {
                     this.timerEmailSend.Enabled = true;
-                    this.checkBox_AlarmTimerFlag.Checked = true;
+                    this.checkBox_IntervalSendFlag.Checked = true;
                 }
                 else
                 {
@@ -558,9 +558,9 @@ namespace TEMPerV21
             {
                 this.timerEmailSend.Enabled = false;
                 this.timerEmailAlarm.Enabled = false;
-                this.checkBox_AlarmTimerFlag.Checked = false;
-                this.ch_SendTimeFlag.Checked = false;
-                this.EmailEable.Checked = false;
+                this.checkBox_IntervalSendFlag.Checked = false;
+                this.checkBox_AlarmSendFlag.Checked = false;
+                this.EmailEnable.Checked = false;
             }
         }
 
@@ -571,7 +571,7 @@ namespace TEMPerV21
             this.textBox_password.Text = TEMPerHUM.Properties.Settings.Default.fromemailpassword;
             this.textBox_toEmail.Text = TEMPerHUM.Properties.Settings.Default.toemail;
             this.textBox_toEmail2.Text = TEMPerHUM.Properties.Settings.Default.toemail2;
-            this.textBox_pop3SmtpSever.Text = TEMPerHUM.Properties.Settings.Default.mailpop3smtp;
+            this.textBox_pop3SmtpServer.Text = TEMPerHUM.Properties.Settings.Default.mailpop3smtp;
             this.textBox_TName2.Text = TEMPerHUM.Properties.Settings.Default.receiverName;
             this.textBox_TName.Text = TEMPerHUM.Properties.Settings.Default.receiverName2;
             this.textBox_popSmtp.Text = TEMPerHUM.Properties.Settings.Default.popsmtp;
@@ -580,7 +580,7 @@ namespace TEMPerV21
             // a complete set of fields.
             this.textBox_eUserName.Text = TEMPerHUM.Properties.Settings.Default.EmailUserName;
             this.textBox_port.Text = TEMPerHUM.Properties.Settings.Default.SmtpPort.ToString();
-            this.EmailEable.Checked = TEMPerHUM.Properties.Settings.Default.Email_enableFlag;
+            this.EmailEnable.Checked = TEMPerHUM.Properties.Settings.Default.Email_enableFlag;
             this.hScrollBar_emailTimer.Value = TEMPerHUM.Properties.Settings.Default.Email_hScrollBar;
             // The timer text and interval are recomputed from the saved scroll position.
             // label_timerValue then holds milliseconds, which the next line turns into seconds.
@@ -592,7 +592,7 @@ namespace TEMPerV21
             this.progressBar_time.Maximum = Convert.ToInt32(this.label_remainSendSecond.Text);
             this.progressBar_time.Value = Convert.ToInt32(this.label_remainSendSecond.Text);
             // The interval and alarm check boxes can be used only while e-mail is enabled.
-            if (this.EmailEable.Checked)
+            if (this.EmailEnable.Checked)
             {
                 this.groupBox_checkbox_panel.Enabled = true;
             }
@@ -604,7 +604,7 @@ namespace TEMPerV21
             {
                 if (TEMPerHUM.Properties.Settings.Default.Email_AlarmFlag)
                 {
-                    this.ch_SendTimeFlag.Checked = true;
+                    this.checkBox_AlarmSendFlag.Checked = true;
                     this.timerEmailAlarm.Enabled = true;
                 }
                 else
@@ -614,7 +614,7 @@ namespace TEMPerV21
                 if (TEMPerHUM.Properties.Settings.Default.Email_1by1Flag)
                 {
                     this.timerEmailSend.Enabled = true;
-                    this.checkBox_AlarmTimerFlag.Checked = true;
+                    this.checkBox_IntervalSendFlag.Checked = true;
                 }
                 else
                 {
@@ -625,9 +625,9 @@ namespace TEMPerV21
             {
                 this.timerEmailSend.Enabled = false;
                 this.timerEmailAlarm.Enabled = false;
-                this.checkBox_AlarmTimerFlag.Checked = false;
-                this.ch_SendTimeFlag.Checked = false;
-                this.EmailEable.Checked = false;
+                this.checkBox_IntervalSendFlag.Checked = false;
+                this.checkBox_AlarmSendFlag.Checked = false;
+                this.EmailEnable.Checked = false;
             }
         }
 
@@ -636,9 +636,9 @@ namespace TEMPerV21
             // Interval sending and alarm sending are exclusive. Turning interval sending on locks
             // the alarm box and the scroll bar, and clears alarm sending if it was on.
             this.label_remainSendSecond.Text = (Convert.ToInt32(this.label_timerValue.Text) / 0x3e8).ToString();
-            if (this.checkBox_AlarmTimerFlag.Checked)
+            if (this.checkBox_IntervalSendFlag.Checked)
             {
-                this.ch_SendTimeFlag.Enabled = false;
+                this.checkBox_AlarmSendFlag.Enabled = false;
                 this.hScrollBar_emailTimer.Enabled = false;
                 TEMPerHUM.Properties.Settings.Default.Email_1by1Flag = true;
                 // The countdown bar is reset to the interval in seconds, and the 1-second
@@ -646,11 +646,11 @@ namespace TEMPerV21
                 this.progressBar_time.Maximum = this.timerEmailSend.Interval / 0x3e8;
                 this.progressBar_time.Value = this.timerEmailSend.Interval / 0x3e8;
                 this.timerEmailSend.Enabled = true;
-                this.timerEmaillisenTimeFlag.Enabled = true;
-                this.timerEmaillisenTimeFlag.Start();
-                if (this.ch_SendTimeFlag.Checked)
+                this.timerEmailCountdown.Enabled = true;
+                this.timerEmailCountdown.Start();
+                if (this.checkBox_AlarmSendFlag.Checked)
                 {
-                    this.ch_SendTimeFlag.Checked = false;
+                    this.checkBox_AlarmSendFlag.Checked = false;
                     this.timerEmailAlarm.Enabled = false;
                     TEMPerHUM.Properties.Settings.Default.Email_AlarmFlag = false;
                 }
@@ -659,13 +659,13 @@ namespace TEMPerV21
             {
                 this.hScrollBar_emailTimer.Enabled = true;
                 TEMPerHUM.Properties.Settings.Default.Email_1by1Flag = false;
-                this.timerEmaillisenTimeFlag.Enabled = false;
+                this.timerEmailCountdown.Enabled = false;
                 this.timerEmailSend.Enabled = false;
-                this.ch_SendTimeFlag.Enabled = true;
+                this.checkBox_AlarmSendFlag.Enabled = true;
             }
         }
 
-        private void checkBox_AlarmTimerFlag_CheckedChanged(object sender, EventArgs e)
+        private void checkBox_IntervalSendFlag_CheckedChanged(object sender, EventArgs e)
         {
             this.EnabledEmail1by1();
         }
@@ -686,7 +686,7 @@ namespace TEMPerV21
             // Validates fields in a fixed order and stops at the first failure. With mode 0 the
             // message appears in a box; any other mode writes it to the main log instead. Most
             // failures also stop all three timers so a bad setup does not retry on every tick.
-            if (this.textBox_pop3SmtpSever.Text == "")
+            if (this.textBox_pop3SmtpServer.Text == "")
             {
                 if (this.timerEmailSend.Enabled)
                 {
@@ -696,11 +696,11 @@ namespace TEMPerV21
                 {
                     this.timerEmailAlarm.Enabled = false;
                 }
-                if (this.timerEmaillisenTimeFlag.Enabled)
+                if (this.timerEmailCountdown.Enabled)
                 {
-                    this.timerEmaillisenTimeFlag.Enabled = false;
+                    this.timerEmailCountdown.Enabled = false;
                 }
-                this.textBox_pop3SmtpSever.SelectAll();
+                this.textBox_pop3SmtpServer.SelectAll();
                 if (mode == 0)
                 {
                     str = "";
@@ -737,9 +737,9 @@ namespace TEMPerV21
                 {
                     this.timerEmailAlarm.Enabled = false;
                 }
-                if (this.timerEmaillisenTimeFlag.Enabled)
+                if (this.timerEmailCountdown.Enabled)
                 {
-                    this.timerEmaillisenTimeFlag.Enabled = false;
+                    this.timerEmailCountdown.Enabled = false;
                 }
                 this.textBox_popSmtp.SelectAll();
                 if (mode == 0)
@@ -861,9 +861,9 @@ namespace TEMPerV21
                     }
                     isValid = false;
                 }
-                else if (((this.textBox_eMailUsername.Text.Trim() != "") && (this.textBox_password.Text.Trim() != "")) && (this.textBox_pop3SmtpSever.Text != ""))
+                else if (((this.textBox_eMailUsername.Text.Trim() != "") && (this.textBox_password.Text.Trim() != "")) && (this.textBox_pop3SmtpServer.Text != ""))
                 {
-                    string email = this.textBox_eMailUsername.Text + "@" + this.textBox_pop3SmtpSever.Text;
+                    string email = this.textBox_eMailUsername.Text + "@" + this.textBox_pop3SmtpServer.Text;
                     if (!EmailAddressValidator.IsValidAddress(email))
                     {
                         if (this.timerEmailSend.Enabled)
@@ -874,9 +874,9 @@ namespace TEMPerV21
                         {
                             this.timerEmailAlarm.Enabled = false;
                         }
-                        if (this.timerEmaillisenTimeFlag.Enabled)
+                        if (this.timerEmailCountdown.Enabled)
                         {
-                            this.timerEmaillisenTimeFlag.Enabled = false;
+                            this.timerEmailCountdown.Enabled = false;
                         }
                         this.textBox_eMailUsername.Focus();
                         if (mode == 0)
@@ -915,9 +915,9 @@ namespace TEMPerV21
                         {
                             this.timerEmailAlarm.Enabled = false;
                         }
-                        if (this.timerEmaillisenTimeFlag.Enabled)
+                        if (this.timerEmailCountdown.Enabled)
                         {
-                            this.timerEmaillisenTimeFlag.Enabled = false;
+                            this.timerEmailCountdown.Enabled = false;
                         }
                         if (mode == 0)
                         {
@@ -967,9 +967,9 @@ namespace TEMPerV21
                                 {
                                     this.timerEmailAlarm.Enabled = false;
                                 }
-                                if (this.timerEmaillisenTimeFlag.Enabled)
+                                if (this.timerEmailCountdown.Enabled)
                                 {
-                                    this.timerEmaillisenTimeFlag.Enabled = false;
+                                    this.timerEmailCountdown.Enabled = false;
                                 }
                                 if (mode == 0)
                                 {
@@ -1017,9 +1017,9 @@ namespace TEMPerV21
                                 {
                                     this.timerEmailAlarm.Enabled = false;
                                 }
-                                if (this.timerEmaillisenTimeFlag.Enabled)
+                                if (this.timerEmailCountdown.Enabled)
                                 {
-                                    this.timerEmaillisenTimeFlag.Enabled = false;
+                                    this.timerEmailCountdown.Enabled = false;
                                 }
                                 if (mode == 0)
                                 {
@@ -1062,9 +1062,9 @@ namespace TEMPerV21
                     {
                         this.timerEmailAlarm.Enabled = false;
                     }
-                    if (this.timerEmaillisenTimeFlag.Enabled)
+                    if (this.timerEmailCountdown.Enabled)
                     {
-                        this.timerEmaillisenTimeFlag.Enabled = false;
+                        this.timerEmailCountdown.Enabled = false;
                     }
                     if (mode == 0)
                     {
@@ -1117,7 +1117,7 @@ namespace TEMPerV21
                 // This quick check needs the account, SMTP host, first recipient, password and
                 // domain to be non-empty. The second recipient, port and user name are not looked
                 // at here.
-                bool flag = ((((this.textBox_eMailUsername.Text != "") && (this.textBox_popSmtp.Text != "")) && (this.textBox_toEmail.Text != "")) && (this.textBox_password.Text != "")) && (this.textBox_pop3SmtpSever.Text != "");
+                bool flag = ((((this.textBox_eMailUsername.Text != "") && (this.textBox_popSmtp.Text != "")) && (this.textBox_toEmail.Text != "")) && (this.textBox_password.Text != "")) && (this.textBox_pop3SmtpServer.Text != "");
                 if (!flag)
                 {
                     flag = TEMPerHUM.Properties.Settings.Default.utils == 0;
@@ -1133,12 +1133,12 @@ namespace TEMPerV21
                     // When the check fails, e-mail is switched off completely: all timers stop and
                     // all three boxes are cleared. Clearing the boxes fires their CheckedChanged
                     // handlers.
-                    this.timerEmaillisenTimeFlag.Enabled = false;
+                    this.timerEmailCountdown.Enabled = false;
                     this.timerEmailSend.Enabled = false;
                     this.timerEmailAlarm.Enabled = false;
-                    this.checkBox_AlarmTimerFlag.Checked = false;
-                    this.ch_SendTimeFlag.Checked = false;
-                    this.EmailEable.Checked = false;
+                    this.checkBox_IntervalSendFlag.Checked = false;
+                    this.checkBox_AlarmSendFlag.Checked = false;
+                    this.EmailEnable.Checked = false;
                     return false;
                 }
                 // Both outcomes after this point return true. CheckAddress only decides whether
@@ -1158,7 +1158,7 @@ namespace TEMPerV21
             return flag2;
         }
 
-        private void EmailEable_CheckedChanged(object sender, EventArgs e)
+        private void EmailEnable_CheckedChanged(object sender, EventArgs e)
         {
             // The enable box has an effect only when the basic fields pass the check. Otherwise
             // the check has already cleared it.
@@ -1167,24 +1167,24 @@ namespace TEMPerV21
                 // Turning the box off and on again makes its CheckedChanged handler run again.
                 // This restarts the matching timer and countdown after e-mail is re-enabled.
                 // Interval mode takes priority when both boxes are checked.
-                if (this.EmailEable.Checked)
+                if (this.EmailEnable.Checked)
                 {
                     this.groupBox_checkbox_panel.Enabled = true;
-                    if (this.checkBox_AlarmTimerFlag.Checked)
+                    if (this.checkBox_IntervalSendFlag.Checked)
                     {
-                        this.checkBox_AlarmTimerFlag.Checked = false;
-                        this.checkBox_AlarmTimerFlag.Checked = true;
+                        this.checkBox_IntervalSendFlag.Checked = false;
+                        this.checkBox_IntervalSendFlag.Checked = true;
                     }
-                    else if (this.ch_SendTimeFlag.Checked)
+                    else if (this.checkBox_AlarmSendFlag.Checked)
                     {
-                        this.ch_SendTimeFlag.Checked = false;
-                        this.ch_SendTimeFlag.Checked = true;
+                        this.checkBox_AlarmSendFlag.Checked = false;
+                        this.checkBox_AlarmSendFlag.Checked = true;
                     }
                 }
                 else
                 {
                     this.groupBox_checkbox_panel.Enabled = false;
-                    this.timerEmaillisenTimeFlag.Enabled = false;
+                    this.timerEmailCountdown.Enabled = false;
                     this.timerEmailSend.Enabled = false;
                     this.timerEmailAlarm.Enabled = false;
                 }
@@ -1245,9 +1245,9 @@ namespace TEMPerV21
             {
                 if ((this.EmailThread[i] == null) || (this.EmailThread[i].ThreadState == ThreadState.Stopped))
                 {
-                    this.EmailThread[i] = new Thread(new ThreadStart(this.SendEmail2));
+                    this.EmailThread[i] = new Thread(new ThreadStart(this.SendEmailLoop));
                     this.EmailThread[i].IsBackground = true;
-                    // The thread name is the slot index. SendEmail2 parses it back to choose its
+                    // The thread name is the slot index. SendEmailLoop parses it back to choose its
                     // own allDone event, so the name must stay a plain integer matching the array
                     // position.
                     this.EmailThread[i].Name = i.ToString();
@@ -1282,7 +1282,7 @@ namespace TEMPerV21
             {
                 this.timerEmailSend.Enabled = false;
                 this.timerEmailAlarm.Enabled = false;
-                this.checkBox_AlarmTimerFlag.Checked = false;
+                this.checkBox_IntervalSendFlag.Checked = false;
             }
             // After every tick the countdown restarts at the interval in seconds. Example: an
             // interval of 60000 ms gives a countdown of 60.
@@ -1356,7 +1356,7 @@ namespace TEMPerV21
                 {
                     this.timerEmailSend.Enabled = false;
                     this.timerEmailAlarm.Enabled = false;
-                    this.ch_SendTimeFlag.Checked = false;
+                    this.checkBox_AlarmSendFlag.Checked = false;
                     if (TEMPerHUM.Properties.Settings.Default.utils == 1)
                     {
                         MessageBox.Show("無設備插入...郵件發送下次時間為設備插入時間.");
@@ -1381,7 +1381,7 @@ namespace TEMPerV21
             {
                 this.timerEmailSend.Enabled = false;
                 this.timerEmailAlarm.Enabled = false;
-                this.ch_SendTimeFlag.Checked = false;
+                this.checkBox_AlarmSendFlag.Checked = false;
             }
             int num = this.timerEmailAlarm.Interval / 0x3e8;
             this.progressBar_time.Maximum = num;
@@ -1389,9 +1389,9 @@ namespace TEMPerV21
             this.label_remainSendSecond.Text = Convert.ToString(num);
         }
 
-        private void ch_SendTimeFlag_CheckedChanged(object sender, EventArgs e)
+        private void checkBox_AlarmSendFlag_CheckedChanged(object sender, EventArgs e)
         {
-            if (this.ch_SendTimeFlag.Checked)
+            if (this.checkBox_AlarmSendFlag.Checked)
             {
                 this.hScrollBar_emailTimer.Enabled = false;
                 // The alarm check runs at the interval chosen on the scroll bar. label_timerValue
@@ -1401,13 +1401,13 @@ namespace TEMPerV21
                 this.progressBar_time.Value = Convert.ToInt32(this.label_timerValue.Text) / 0x3e8;
                 // While alarm sending is on, interval sending and the scroll bar are locked. The
                 // 1-second countdown runs here only if interval sending is not already running it.
-                this.checkBox_AlarmTimerFlag.Enabled = false;
+                this.checkBox_IntervalSendFlag.Enabled = false;
                 this.timerEmailAlarm.Start();
                 this.timerEmailAlarm.Enabled = true;
-                if (!this.checkBox_AlarmTimerFlag.Checked)
+                if (!this.checkBox_IntervalSendFlag.Checked)
                 {
-                    this.timerEmaillisenTimeFlag.Start();
-                    this.timerEmaillisenTimeFlag.Enabled = true;
+                    this.timerEmailCountdown.Start();
+                    this.timerEmailCountdown.Enabled = true;
                 }
             }
             else
@@ -1415,13 +1415,13 @@ namespace TEMPerV21
                 // Turning alarm sending off unlocks the controls. Start followed by Enabled =
                 // false leaves the countdown stopped.
                 this.hScrollBar_emailTimer.Enabled = true;
-                this.checkBox_AlarmTimerFlag.Enabled = true;
+                this.checkBox_IntervalSendFlag.Enabled = true;
                 this.timerEmailAlarm.Stop();
                 this.timerEmailAlarm.Enabled = false;
-                if (!this.checkBox_AlarmTimerFlag.Checked)
+                if (!this.checkBox_IntervalSendFlag.Checked)
                 {
-                    this.timerEmaillisenTimeFlag.Start();
-                    this.timerEmaillisenTimeFlag.Enabled = false;
+                    this.timerEmailCountdown.Start();
+                    this.timerEmailCountdown.Enabled = false;
                 }
             }
         }
@@ -1451,7 +1451,7 @@ namespace TEMPerV21
             return num;
         }
 
-        private void timerEmaillisenTimeFlag_Tick(object sender, EventArgs e)
+        private void timerEmailCountdown_Tick(object sender, EventArgs e)
         {
             // The 1-second countdown stops at 0 rather than going below the bar's minimum. It is
             // reset only by a send tick.
@@ -1492,16 +1492,16 @@ namespace TEMPerV21
             this.textBox_timeUnit = new System.Windows.Forms.TextBox();
             this.hScrollBar_emailTimer = new System.Windows.Forms.HScrollBar();
             this.textBox_timeValue = new System.Windows.Forms.TextBox();
-            this.textBox_pop3SmtpSever = new System.Windows.Forms.TextBox();
+            this.textBox_pop3SmtpServer = new System.Windows.Forms.TextBox();
             this.label_port = new System.Windows.Forms.Label();
             this.textBox_popSmtp = new System.Windows.Forms.TextBox();
-            this.cbListCity = new System.Windows.Forms.ComboBox();
+            this.cbListProvider = new System.Windows.Forms.ComboBox();
             this.textBox_eUserName = new System.Windows.Forms.TextBox();
-            this.label_pop3SmtpSever = new System.Windows.Forms.Label();
-            this.label_popSmtpCpompany = new System.Windows.Forms.Label();
+            this.label_pop3SmtpServer = new System.Windows.Forms.Label();
+            this.label_popSmtpCompany = new System.Windows.Forms.Label();
             this.label_userName = new System.Windows.Forms.Label();
             this.label_title = new System.Windows.Forms.Label();
-            this.textBox_ip = new System.Windows.Forms.TextBox();
+            this.textBox_title = new System.Windows.Forms.TextBox();
             this.textBox_comName = new System.Windows.Forms.TextBox();
             this.label_password = new System.Windows.Forms.Label();
             this.textBox_password = new System.Windows.Forms.TextBox();
@@ -1519,22 +1519,22 @@ namespace TEMPerV21
             this.btEmailSetting = new System.Windows.Forms.Button();
             this.timerEmailSend = new System.Windows.Forms.Timer(this.components);
             this.groupBox_checkbox_panel = new System.Windows.Forms.GroupBox();
-            this.checkBox_AlarmTimerFlag = new System.Windows.Forms.CheckBox();
-            this.ch_SendTimeFlag = new System.Windows.Forms.CheckBox();
-            this.gropBox_SendReceiver = new System.Windows.Forms.GroupBox();
-            this.EmailEable = new System.Windows.Forms.CheckBox();
+            this.checkBox_IntervalSendFlag = new System.Windows.Forms.CheckBox();
+            this.checkBox_AlarmSendFlag = new System.Windows.Forms.CheckBox();
+            this.groupBox_SendReceiver = new System.Windows.Forms.GroupBox();
+            this.EmailEnable = new System.Windows.Forms.CheckBox();
             this.groupBox_t_panel = new System.Windows.Forms.GroupBox();
             this.timerEmailAlarm = new System.Windows.Forms.Timer(this.components);
             this.progressBar_time = new System.Windows.Forms.ProgressBar();
             this.groupBox_r_panel = new System.Windows.Forms.GroupBox();
             this.label_e = new System.Windows.Forms.Label();
             this.label_remainSendSecond = new System.Windows.Forms.Label();
-            this.timerEmaillisenTimeFlag = new System.Windows.Forms.Timer(this.components);
+            this.timerEmailCountdown = new System.Windows.Forms.Timer(this.components);
             this.label_log = new System.Windows.Forms.Label();
             this.groupBox_Send.SuspendLayout();
             this.groupBox_timeValue.SuspendLayout();
             this.groupBox_checkbox_panel.SuspendLayout();
-            this.gropBox_SendReceiver.SuspendLayout();
+            this.groupBox_SendReceiver.SuspendLayout();
             this.groupBox_t_panel.SuspendLayout();
             this.groupBox_r_panel.SuspendLayout();
             base.SuspendLayout();
@@ -1543,16 +1543,16 @@ namespace TEMPerV21
             this.lb_sendTag.Name = "lb_sendTag";
             this.groupBox_Send.Controls.Add(this.textBox_port);
             this.groupBox_Send.Controls.Add(this.groupBox_timeValue);
-            this.groupBox_Send.Controls.Add(this.textBox_pop3SmtpSever);
+            this.groupBox_Send.Controls.Add(this.textBox_pop3SmtpServer);
             this.groupBox_Send.Controls.Add(this.label_port);
             this.groupBox_Send.Controls.Add(this.textBox_popSmtp);
-            this.groupBox_Send.Controls.Add(this.cbListCity);
+            this.groupBox_Send.Controls.Add(this.cbListProvider);
             this.groupBox_Send.Controls.Add(this.textBox_eUserName);
-            this.groupBox_Send.Controls.Add(this.label_pop3SmtpSever);
-            this.groupBox_Send.Controls.Add(this.label_popSmtpCpompany);
+            this.groupBox_Send.Controls.Add(this.label_pop3SmtpServer);
+            this.groupBox_Send.Controls.Add(this.label_popSmtpCompany);
             this.groupBox_Send.Controls.Add(this.label_userName);
             this.groupBox_Send.Controls.Add(this.label_title);
-            this.groupBox_Send.Controls.Add(this.textBox_ip);
+            this.groupBox_Send.Controls.Add(this.textBox_title);
             this.groupBox_Send.Controls.Add(this.textBox_comName);
             this.groupBox_Send.Controls.Add(this.label_password);
             this.groupBox_Send.Controls.Add(this.textBox_password);
@@ -1589,30 +1589,30 @@ namespace TEMPerV21
             resources.ApplyResources(this.textBox_timeValue, "textBox_timeValue");
             this.textBox_timeValue.Name = "textBox_timeValue";
             this.textBox_timeValue.ReadOnly = true;
-            this.textBox_pop3SmtpSever.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            resources.ApplyResources(this.textBox_pop3SmtpSever, "textBox_pop3SmtpSever");
-            this.textBox_pop3SmtpSever.Name = "textBox_pop3SmtpSever";
+            this.textBox_pop3SmtpServer.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            resources.ApplyResources(this.textBox_pop3SmtpServer, "textBox_pop3SmtpServer");
+            this.textBox_pop3SmtpServer.Name = "textBox_pop3SmtpServer";
             resources.ApplyResources(this.label_port, "label_port");
             this.label_port.Name = "label_port";
             resources.ApplyResources(this.textBox_popSmtp, "textBox_popSmtp");
             this.textBox_popSmtp.Name = "textBox_popSmtp";
-            this.cbListCity.FormattingEnabled = true;
-            this.cbListCity.Items.AddRange(new object[] { resources.GetString("cbListCity.Items"), resources.GetString("cbListCity.Items1"), resources.GetString("cbListCity.Items2"), resources.GetString("cbListCity.Items3"), resources.GetString("cbListCity.Items4") });
-            resources.ApplyResources(this.cbListCity, "cbListCity");
-            this.cbListCity.Name = "cbListCity";
-            this.cbListCity.SelectedIndexChanged += new System.EventHandler(this.cbListCity_SelectedIndexChanged);
+            this.cbListProvider.FormattingEnabled = true;
+            this.cbListProvider.Items.AddRange(new object[] { resources.GetString("cbListProvider.Items"), resources.GetString("cbListProvider.Items1"), resources.GetString("cbListProvider.Items2"), resources.GetString("cbListProvider.Items3"), resources.GetString("cbListProvider.Items4") });
+            resources.ApplyResources(this.cbListProvider, "cbListProvider");
+            this.cbListProvider.Name = "cbListProvider";
+            this.cbListProvider.SelectedIndexChanged += new System.EventHandler(this.cbListProvider_SelectedIndexChanged);
             resources.ApplyResources(this.textBox_eUserName, "textBox_eUserName");
             this.textBox_eUserName.Name = "textBox_eUserName";
-            resources.ApplyResources(this.label_pop3SmtpSever, "label_pop3SmtpSever");
-            this.label_pop3SmtpSever.Name = "label_pop3SmtpSever";
-            resources.ApplyResources(this.label_popSmtpCpompany, "label_popSmtpCpompany");
-            this.label_popSmtpCpompany.Name = "label_popSmtpCpompany";
+            resources.ApplyResources(this.label_pop3SmtpServer, "label_pop3SmtpServer");
+            this.label_pop3SmtpServer.Name = "label_pop3SmtpServer";
+            resources.ApplyResources(this.label_popSmtpCompany, "label_popSmtpCompany");
+            this.label_popSmtpCompany.Name = "label_popSmtpCompany";
             resources.ApplyResources(this.label_userName, "label_userName");
             this.label_userName.Name = "label_userName";
             resources.ApplyResources(this.label_title, "label_title");
             this.label_title.Name = "label_title";
-            resources.ApplyResources(this.textBox_ip, "textBox_ip");
-            this.textBox_ip.Name = "textBox_ip";
+            resources.ApplyResources(this.textBox_title, "textBox_title");
+            this.textBox_title.Name = "textBox_title";
             resources.ApplyResources(this.textBox_comName, "textBox_comName");
             this.textBox_comName.Name = "textBox_comName";
             resources.ApplyResources(this.label_password, "label_password");
@@ -1647,34 +1647,34 @@ namespace TEMPerV21
             this.btEmailSetting.UseVisualStyleBackColor = true;
             this.btEmailSetting.Click += new System.EventHandler(this.btEmailSetting_Click);
             this.timerEmailSend.Tick += new System.EventHandler(this.timerEmailSend_Tick);
-            this.groupBox_checkbox_panel.Controls.Add(this.checkBox_AlarmTimerFlag);
-            this.groupBox_checkbox_panel.Controls.Add(this.ch_SendTimeFlag);
+            this.groupBox_checkbox_panel.Controls.Add(this.checkBox_IntervalSendFlag);
+            this.groupBox_checkbox_panel.Controls.Add(this.checkBox_AlarmSendFlag);
             resources.ApplyResources(this.groupBox_checkbox_panel, "groupBox_checkbox_panel");
             this.groupBox_checkbox_panel.Name = "groupBox_checkbox_panel";
             this.groupBox_checkbox_panel.TabStop = false;
-            resources.ApplyResources(this.checkBox_AlarmTimerFlag, "checkBox_AlarmTimerFlag");
-            this.checkBox_AlarmTimerFlag.Name = "checkBox_AlarmTimerFlag";
-            this.checkBox_AlarmTimerFlag.UseVisualStyleBackColor = true;
-            this.checkBox_AlarmTimerFlag.CheckedChanged += new System.EventHandler(this.checkBox_AlarmTimerFlag_CheckedChanged);
-            resources.ApplyResources(this.ch_SendTimeFlag, "ch_SendTimeFlag");
-            this.ch_SendTimeFlag.Name = "ch_SendTimeFlag";
-            this.ch_SendTimeFlag.UseVisualStyleBackColor = true;
-            this.ch_SendTimeFlag.CheckedChanged += new System.EventHandler(this.ch_SendTimeFlag_CheckedChanged);
-            this.gropBox_SendReceiver.Controls.Add(this.label_receiveEmail);
-            this.gropBox_SendReceiver.Controls.Add(this.textBox_toEmail);
-            this.gropBox_SendReceiver.Controls.Add(this.label_tname2);
-            this.gropBox_SendReceiver.Controls.Add(this.label_tname);
-            this.gropBox_SendReceiver.Controls.Add(this.textBox_TName2);
-            this.gropBox_SendReceiver.Controls.Add(this.textBox_toEmail2);
-            this.gropBox_SendReceiver.Controls.Add(this.label_receiveEMail2);
-            this.gropBox_SendReceiver.Controls.Add(this.textBox_TName);
-            resources.ApplyResources(this.gropBox_SendReceiver, "gropBox_SendReceiver");
-            this.gropBox_SendReceiver.Name = "gropBox_SendReceiver";
-            this.gropBox_SendReceiver.TabStop = false;
-            resources.ApplyResources(this.EmailEable, "EmailEable");
-            this.EmailEable.Name = "EmailEable";
-            this.EmailEable.UseVisualStyleBackColor = true;
-            this.EmailEable.CheckedChanged += new System.EventHandler(this.EmailEable_CheckedChanged);
+            resources.ApplyResources(this.checkBox_IntervalSendFlag, "checkBox_IntervalSendFlag");
+            this.checkBox_IntervalSendFlag.Name = "checkBox_IntervalSendFlag";
+            this.checkBox_IntervalSendFlag.UseVisualStyleBackColor = true;
+            this.checkBox_IntervalSendFlag.CheckedChanged += new System.EventHandler(this.checkBox_IntervalSendFlag_CheckedChanged);
+            resources.ApplyResources(this.checkBox_AlarmSendFlag, "checkBox_AlarmSendFlag");
+            this.checkBox_AlarmSendFlag.Name = "checkBox_AlarmSendFlag";
+            this.checkBox_AlarmSendFlag.UseVisualStyleBackColor = true;
+            this.checkBox_AlarmSendFlag.CheckedChanged += new System.EventHandler(this.checkBox_AlarmSendFlag_CheckedChanged);
+            this.groupBox_SendReceiver.Controls.Add(this.label_receiveEmail);
+            this.groupBox_SendReceiver.Controls.Add(this.textBox_toEmail);
+            this.groupBox_SendReceiver.Controls.Add(this.label_tname2);
+            this.groupBox_SendReceiver.Controls.Add(this.label_tname);
+            this.groupBox_SendReceiver.Controls.Add(this.textBox_TName2);
+            this.groupBox_SendReceiver.Controls.Add(this.textBox_toEmail2);
+            this.groupBox_SendReceiver.Controls.Add(this.label_receiveEMail2);
+            this.groupBox_SendReceiver.Controls.Add(this.textBox_TName);
+            resources.ApplyResources(this.groupBox_SendReceiver, "groupBox_SendReceiver");
+            this.groupBox_SendReceiver.Name = "groupBox_SendReceiver";
+            this.groupBox_SendReceiver.TabStop = false;
+            resources.ApplyResources(this.EmailEnable, "EmailEnable");
+            this.EmailEnable.Name = "EmailEnable";
+            this.EmailEnable.UseVisualStyleBackColor = true;
+            this.EmailEnable.CheckedChanged += new System.EventHandler(this.EmailEnable_CheckedChanged);
             this.groupBox_t_panel.Controls.Add(this.lb_sendTag);
             resources.ApplyResources(this.groupBox_t_panel, "groupBox_t_panel");
             this.groupBox_t_panel.Name = "groupBox_t_panel";
@@ -1693,8 +1693,8 @@ namespace TEMPerV21
             this.label_e.Name = "label_e";
             resources.ApplyResources(this.label_remainSendSecond, "label_remainSendSecond");
             this.label_remainSendSecond.Name = "label_remainSendSecond";
-            this.timerEmaillisenTimeFlag.Interval = 0x3e8;
-            this.timerEmaillisenTimeFlag.Tick += new System.EventHandler(this.timerEmaillisenTimeFlag_Tick);
+            this.timerEmailCountdown.Interval = 0x3e8;
+            this.timerEmailCountdown.Tick += new System.EventHandler(this.timerEmailCountdown_Tick);
             resources.ApplyResources(this.label_log, "label_log");
             this.label_log.Name = "label_log";
             resources.ApplyResources(this, "$this");
@@ -1702,8 +1702,8 @@ namespace TEMPerV21
             this.Controls.Add(this.label_log);
             this.Controls.Add(this.groupBox_r_panel);
             this.Controls.Add(this.groupBox_t_panel);
-            this.Controls.Add(this.EmailEable);
-            this.Controls.Add(this.gropBox_SendReceiver);
+            this.Controls.Add(this.EmailEnable);
+            this.Controls.Add(this.groupBox_SendReceiver);
             this.Controls.Add(this.groupBox_checkbox_panel);
             this.Controls.Add(this.groupBox_Send);
             this.Controls.Add(this.btEmailSetting);
@@ -1717,8 +1717,8 @@ namespace TEMPerV21
             this.groupBox_timeValue.PerformLayout();
             this.groupBox_checkbox_panel.ResumeLayout(false);
             this.groupBox_checkbox_panel.PerformLayout();
-            this.gropBox_SendReceiver.ResumeLayout(false);
-            this.gropBox_SendReceiver.PerformLayout();
+            this.groupBox_SendReceiver.ResumeLayout(false);
+            this.groupBox_SendReceiver.PerformLayout();
             this.groupBox_t_panel.ResumeLayout(false);
             this.groupBox_t_panel.PerformLayout();
             this.groupBox_r_panel.ResumeLayout(false);

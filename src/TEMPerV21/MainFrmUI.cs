@@ -10,5 +10,5 @@ namespace TEMPerV21
     /// <summary>
     /// Callback signature carrying a label, two integers and a message string.
     /// </summary>
-    public delegate void changeUIValue(Label lblTxt, int ii, int jj, string msg);
+    public delegate void changeUIValue(Label lblTxt, int sentReports, int failedReports, string msg);
 }
