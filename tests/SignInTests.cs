@@ -155,7 +155,7 @@ namespace TEMPerHUM.Tests
             SignIn(app, login, id, "pw");
             Wait.For(() => app.On(() => Reflect.Get<Panel>(login, "LoginWaitPanel").Visible));
 
-            app.On(() => Reflect.Get<Button>(login, "cancleBtn").PerformClick());
+            app.On(() => Reflect.Get<Button>(login, "cancelBtn").PerformClick());
             AssertLoginPanelBack(app, login);
             Thread.Sleep(4000);
             Assert.False(this.Holds(id));
@@ -177,7 +177,7 @@ namespace TEMPerHUM.Tests
                     LoginForm login = app.Login;
                     app.Main.BeginInvoke(new Action(() => Reflect.Call(login, "lblInstructions_Click", null, EventArgs.Empty)));
                     InstructionsForm form = OpenChild<InstructionsForm>(app);
-                    Assert.Equal("Plug the sensor in.", app.On(() => Reflect.Get<RichTextBox>(form, "rtbConent").Text));
+                    Assert.Equal("Plug the sensor in.", app.On(() => Reflect.Get<RichTextBox>(form, "rtbContent").Text));
                 }
             }
             finally

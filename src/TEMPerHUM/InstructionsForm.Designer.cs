@@ -16,14 +16,14 @@ namespace TEMPerHUM
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(InstructionsForm));
-            this.rtbConent = new System.Windows.Forms.RichTextBox();
+            this.rtbContent = new System.Windows.Forms.RichTextBox();
             this.btnExit = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
-            // rtbConent
+            // rtbContent
             // 
-            resources.ApplyResources(this.rtbConent, Resources.LookupStrings.Get(8944));
-            this.rtbConent.Name = Resources.LookupStrings.Get(8972);
+            resources.ApplyResources(this.rtbContent, Resources.LookupStrings.Get(8944));
+            this.rtbContent.Name = Resources.LookupStrings.Get(8972);
             // 
             // btnExit
             // 
@@ -37,7 +37,7 @@ namespace TEMPerHUM
             resources.ApplyResources(this, Resources.LookupStrings.Get(9036));
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.btnExit);
-            this.Controls.Add(this.rtbConent);
+            this.Controls.Add(this.rtbContent);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
@@ -46,7 +46,7 @@ namespace TEMPerHUM
             this.ResumeLayout(false);
         }
 
-        private System.Windows.Forms.RichTextBox rtbConent;
+        private System.Windows.Forms.RichTextBox rtbContent;
         private System.Windows.Forms.Button btnExit;
     }
 }

@@ -35,7 +35,7 @@ namespace TEMPerHUM
                 string s = sr.ReadToEnd();
                 sr.Close();
                 stream.Close();
-                this.rtbConent.Text = s;
+                this.rtbContent.Text = s;
             }
             catch (Exception ex)
             { 

@@ -31,7 +31,7 @@ namespace TEMPerHUM
             this.registerBtn = new System.Windows.Forms.Button();
             this.LoginBtn = new System.Windows.Forms.Button();
             this.LoginWaitPanel = new System.Windows.Forms.Panel();
-            this.cancleBtn = new System.Windows.Forms.Button();
+            this.cancelBtn = new System.Windows.Forms.Button();
             this.progress1 = new System.Windows.Forms.ProgressBar();
             this.label4 = new System.Windows.Forms.Label();
             this.LoginPanel.SuspendLayout();
@@ -139,17 +139,17 @@ namespace TEMPerHUM
             // 
             resources.ApplyResources(this.LoginWaitPanel, Resources.LookupStrings.Get(8642));
             this.LoginWaitPanel.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-            this.LoginWaitPanel.Controls.Add(this.cancleBtn);
+            this.LoginWaitPanel.Controls.Add(this.cancelBtn);
             this.LoginWaitPanel.Controls.Add(this.progress1);
             this.LoginWaitPanel.Controls.Add(this.label4);
             this.LoginWaitPanel.Name = Resources.LookupStrings.Get(8658);
             // 
-            // cancleBtn
+            // cancelBtn
             // 
-            resources.ApplyResources(this.cancleBtn, Resources.LookupStrings.Get(8674));
-            this.cancleBtn.Name = Resources.LookupStrings.Get(8692);
-            this.cancleBtn.UseVisualStyleBackColor = true;
-            this.cancleBtn.Click += new System.EventHandler(this.cancleBtn_Click);
+            resources.ApplyResources(this.cancelBtn, Resources.LookupStrings.Get(8674));
+            this.cancelBtn.Name = Resources.LookupStrings.Get(8692);
+            this.cancelBtn.UseVisualStyleBackColor = true;
+            this.cancelBtn.Click += new System.EventHandler(this.cancelBtn_Click);
             // 
             // progress1
             // 
@@ -197,7 +197,7 @@ namespace TEMPerHUM
         private System.Windows.Forms.Label label3;
         private System.Windows.Forms.CheckBox autoLoginChkB;
         private System.Windows.Forms.CheckBox savePwdChkB;
-        private System.Windows.Forms.Button cancleBtn;
+        private System.Windows.Forms.Button cancelBtn;
         private System.Windows.Forms.LinkLabel lblInstructions;
     }
 }

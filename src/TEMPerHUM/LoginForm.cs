@@ -127,13 +127,13 @@ namespace TEMPerHUM
             }
         }
         //改变组件面板的方法
-        public delegate void HandelPanelHide(bool bl1, bool bl2);
-        public void HandlePanel(bool bl1, bool bl2)
+        public delegate void HandlePanelHide(bool showLogin, bool showWait);
+        public void HandlePanel(bool showLogin, bool showWait)
         {
-            LoginPanel.Visible = bl1;
-            LoginWaitPanel.Visible = bl2;
+            LoginPanel.Visible = showLogin;
+            LoginWaitPanel.Visible = showWait;
             //如果登录组件可见
-            if (bl1 == true)
+            if (showLogin == true)
             {
                 // Resets the bar whenever the login panel comes back, so a later attempt starts
                 // from zero.
@@ -164,11 +164,9 @@ namespace TEMPerHUM
             // close frmclient in LoginForm_FormClosing.
             islogin = true;    //标识要登录
             //创建改变登录组件显示的委托，
-            HandelPanelHide handel = new HandelPanelHide(HandlePanel);
-            //为UI线程调用的方法创建副本，防止回调时方法失效
-            HandelPanelHide panelcopy = handel;
+            HandlePanelHide showPanels = new HandlePanelHide(HandlePanel);
             //使UI线程控制登录组件的显示 登录 设置
-            this.Invoke(panelcopy, new object[] { false, true });
+            this.Invoke(showPanels, new object[] { false, true });
 
             //获取登录信息 (on the UI thread, which owns the boxes)
             string username = (string)this.Invoke(new Func<string>(() => UserIDTB.Text.Trim()));
@@ -201,7 +199,7 @@ namespace TEMPerHUM
                 if (this.IsHandleCreated == true)
                 {
                     //使UI线程控制登录组件的显示   隐藏等待设置、显示登录设置
-                    this.Invoke(panelcopy, new object[] { true, false });
+                    this.Invoke(showPanels, new object[] { true, false });
                 }
                 else
                 {
@@ -225,9 +223,8 @@ namespace TEMPerHUM
             //如果登陆成功
             if (bLogin == true)
             {
-                bool isLogin;
                 //使客户端登录远程服务器
-                isLogin = frmclient.LoginUDPServer(userInfo);
+                bool isLogin = frmclient.LoginUDPServer(userInfo);
 
                 //如果远程服务器登录成功
                 if (isLogin == true)
@@ -269,7 +266,7 @@ namespace TEMPerHUM
                     if (this.IsHandleCreated == true)
                     {
                         //使UI线程控制登录组件的显示
-                        this.Invoke(panelcopy, new object[] { true, false });
+                        this.Invoke(showPanels, new object[] { true, false });
                     }
                 }
             }
@@ -279,13 +276,12 @@ namespace TEMPerHUM
                 if (this.IsHandleCreated == true)
                 {
                     //使UI线程控制登录组件的显示
-                    this.Invoke(panelcopy, new object[] { true, false });
+                    this.Invoke(showPanels, new object[] { true, false });
                 }
                 else
                 {
                     //否则直接退出客户端界面
-                    Closefrmclient closeclient = new Closefrmclient(CloseFrmClient);
-                    frmclient.Invoke(closeclient);
+                    frmclient.Invoke(new Closefrmclient(CloseFrmClient));
                 }
                 //如果语言为中文
                 if (TEMPerHUM.Properties.Settings.Default.utils == 0)
@@ -298,7 +294,7 @@ namespace TEMPerHUM
                 }
             }
         }
-        private void cancleDefaultBtn_Click(object sender, EventArgs e)
+        private void cancelDefaultBtn_Click(object sender, EventArgs e)
         {
         }
         //Close关闭事件
@@ -365,7 +361,7 @@ namespace TEMPerHUM
             }
         }
 
-        private void cancleBtn_Click(object sender, EventArgs e)
+        private void cancelBtn_Click(object sender, EventArgs e)
         {
             //终止登录线程
             LoginThread.Abort();
@@ -424,9 +420,9 @@ namespace TEMPerHUM
 
         private void lblInstructions_Click(object sender, EventArgs e)
         {
-            InstructionsForm Instruction = new InstructionsForm();
-            Instruction.MdiParent = mainform;
-            Instruction.Show();
+            InstructionsForm instructions = new InstructionsForm();
+            instructions.MdiParent = mainform;
+            instructions.Show();
         }
     }
 }
