@@ -126,6 +126,9 @@ namespace TEMPerHUM.Tests
         {
             if (this.Main.IsHandleCreated)
             {
+                // As a user would, let the windows settle first: under Mono, closing within
+                // milliseconds of a sign-in can leave the close waiting forever for an X unmap.
+                Thread.Sleep(500);
                 this.Main.BeginInvoke(new Action(this.Main.Close));
             }
             Assert.True(this.thread.Join(20000), "the program did not end");
